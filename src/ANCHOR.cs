@@ -1,0 +1,16 @@
+/// <summary>
+/// Screen anchor points for GUI elements. Members without explicit values follow declaration order.
+/// </summary>
+public enum ANCHOR
+{
+	FREE,
+	CENTER,
+	LEFT,
+	RIGHT,
+	TOP,
+	BOTTOM,
+	TOPLEFT,
+	TOPRIGHT,
+	BOTTOMLEFT = 0,
+	BOTTOMRIGHT = 9
+}
