@@ -7,7 +7,7 @@ public class CowDialogData {
 	public string relativePath;
 	public CowDialogAction[] actions;
 	
-	public CowDialogData(string _relativePath, CowDialogAction[] _actions){
+	public CowDialogData(string _relativePath, params CowDialogAction[] _actions){
 		relativePath=_relativePath;
 		actions=_actions;
 	}
@@ -28,7 +28,7 @@ public class CowDialogAction{
 
 public class CowDialogStage{
 	public CowDialogData[] cowDialogData;
-	public CowDialogStage(CowDialogData[] _cowDialogData){
+	public CowDialogStage(params CowDialogData[] _cowDialogData){
 		cowDialogData = _cowDialogData;
 	}
 }

@@ -1,11 +1,5 @@
 using UnityEngine;
 
-public interface OnGUITapListener
-{
-	void onClickButton(GUIWrapper button);
-}
-
-
 /// <summary>
 /// A screen element laid out in a 1024x768 reference space and scaled to the device by the shorter
 /// screen side. It drives either a GUITexture or, when there is none, a GUIText.

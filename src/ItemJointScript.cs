@@ -86,7 +86,7 @@ public abstract class ItemJointScript : MonoBehaviour
 	
 	void Update()
 	{
-		if(CowScript.Stat == STATUS.NULL)
+		if(CowScript.Stat == COWSTAT.NOT_INITIALIZED)
 		{
 			Destroy(gameObject);
 		}
