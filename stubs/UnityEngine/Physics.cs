@@ -1,0 +1,370 @@
+// Stand-in for the Unity engine: plain physics. Bodies integrate gravity, forces, impulses and torque
+// each fixed step (Euler) unless kinematic; box colliders stop bodies with friction and send
+// OnCollisionEnter/Exit; triggers send OnTriggerEnter; joints hold bodies together; raycasts hit boxes.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+
+	public struct LayerMask
+	{
+		internal static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI" };
+		internal static readonly Dictionary<string, int> userLayers = new Dictionary<string, int>();
+		int mask;
+		public static implicit operator int(LayerMask m) { return m.mask; }
+		public static implicit operator LayerMask(int i) { LayerMask m; m.mask = i; return m; }
+		public static int NameToLayer(string layerName)
+		{
+			int i = Array.IndexOf(names, layerName);
+			if (i >= 0) return i;
+			return userLayers.TryGetValue(layerName, out i) ? i : -1;
+		}
+	}
+
+	public class PhysicMaterial : Object
+	{
+		public float dynamicFriction = 0.6f;
+		public float bounciness;
+	}
+
+	public class Collider : Component
+	{
+		public bool enabled = true;
+		public bool isTrigger;
+		public PhysicMaterial material;
+
+		public Rigidbody attachedRigidbody
+		{
+			get { for (Transform t = transform; t != null; t = t.parent) { Rigidbody rb = t.gameObject.rigidbody; if (rb != null) return rb; } return null; }
+		}
+
+		internal virtual Vector3 Center { get { return transform.position; } }
+		internal virtual Vector3 HalfSize { get { return Vector3.zero; } }
+
+		public Bounds bounds
+		{
+			get
+			{
+				Quaternion r = transform.rotation;
+				Vector3 h = HalfSize, e = Vector3.zero;
+				Vector3[] axes = { r * Vector3.right * h.x, r * Vector3.up * h.y, r * Vector3.forward * h.z };
+				foreach (Vector3 a in axes) e = e + new Vector3(Math.Abs(a.x), Math.Abs(a.y), Math.Abs(a.z));
+				return new Bounds(Center, e * 2f);
+			}
+		}
+
+		/// <summary>Distance along the ray to the box, or -1 when it misses.</summary>
+		internal float Intersect(Ray ray)
+		{
+			Quaternion inv = Quaternion.Inverse(transform.rotation);
+			Vector3 o = inv * (ray.origin - Center), d = inv * ray.direction, h = HalfSize;
+			float tMin = 0f, tMax = float.MaxValue;
+			for (int i = 0; i < 3; i++)
+			{
+				float oi = i == 0 ? o.x : i == 1 ? o.y : o.z, di = i == 0 ? d.x : i == 1 ? d.y : d.z, hi = i == 0 ? h.x : i == 1 ? h.y : h.z;
+				if (Math.Abs(di) < 1E-8f) { if (oi < -hi || oi > hi) return -1f; continue; }
+				float t1 = (-hi - oi) / di, t2 = (hi - oi) / di;
+				tMin = Math.Max(tMin, Math.Min(t1, t2));
+				tMax = Math.Min(tMax, Math.Max(t1, t2));
+				if (tMin > tMax) return -1f;
+			}
+			return tMin;
+		}
+	}
+
+	public class BoxCollider : Collider
+	{
+		public Vector3 center;
+		public Vector3 size = Vector3.one;
+		internal override Vector3 Center { get { return transform.TransformPoint(center); } }
+		internal override Vector3 HalfSize
+		{
+			get { Vector3 s = Vector3.Scale(transform.lossyScale, size) * 0.5f; return new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)); }
+		}
+	}
+
+	public class Collision
+	{
+		public GameObject gameObject;
+		public Collider collider;
+		public Vector3 relativeVelocity;
+	}
+
+	public struct RaycastHit
+	{
+		public Vector3 point;
+		public float distance;
+		public Collider collider;
+		public Transform transform { get { return collider.transform; } }
+		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
+	}
+
+	public class Rigidbody : Component
+	{
+		public float mass = 1f;
+		public bool isKinematic;
+		public bool useGravity = true;
+		Vector3 v, w;
+		[NonSerialized] Vector3 force, torque;
+		[NonSerialized] internal Vector3 kinematicVelocity, stepStart;
+		[NonSerialized] int stillSteps;
+
+		public Vector3 velocity { get { return isKinematic ? kinematicVelocity : v; } set { v = value; stillSteps = 0; } }
+		public Vector3 angularVelocity { get { return w; } set { w = value; stillSteps = 0; } }
+		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
+		public Vector3 worldCenterOfMass { get { return transform.position; } }
+
+		public void AddForce(Vector3 f) { AddForce(f, ForceMode.Force); }
+		public void AddForce(Vector3 f, ForceMode mode)
+		{
+			stillSteps = 0;
+			if (mode == ForceMode.Force) force += f;
+			else if (mode == ForceMode.Acceleration) force += f * mass;
+			else if (mode == ForceMode.Impulse) v += f / mass;
+			else v += f;
+		}
+
+		public void AddTorque(Vector3 t) { AddTorque(t, ForceMode.Force); }
+		public void AddTorque(float x, float y, float z) { AddTorque(new Vector3(x, y, z), ForceMode.Force); }
+		public void AddTorque(Vector3 t, ForceMode mode)
+		{
+			stillSteps = 0;
+			if (mode == ForceMode.Force) torque += t;
+			else if (mode == ForceMode.Acceleration) torque += t * Inertia;
+			else if (mode == ForceMode.Impulse) w += t / Inertia;
+			else w += t;
+		}
+
+		public bool IsSleeping() { return stillSteps >= 25; }
+
+		internal float Inertia
+		{
+			get
+			{
+				BoxCollider box = GetComponent<BoxCollider>();
+				Vector3 s = box != null ? box.HalfSize * 2f : Vector3.one;
+				return Math.Max(mass * (s.x * s.x + s.y * s.y) / 12f, 1E-4f);
+			}
+		}
+
+		internal void Integrate(float dt)
+		{
+			if (isKinematic)
+			{
+				kinematicVelocity = (transform.position - stepStart) / dt;
+				stepStart = transform.position;
+				force = torque = Vector3.zero;
+				return;
+			}
+			stepStart = transform.position;
+			v += ((useGravity ? Physics.gravity : Vector3.zero) + force / mass) * dt;
+			transform.position += v * dt;
+			w += torque / Inertia * dt;
+			w = w * (1f - 0.05f * dt);
+			Turn(w, dt);
+			force = torque = Vector3.zero;
+		}
+
+		void Turn(Vector3 omega, float dt)
+		{
+			float angle = omega.magnitude * dt * 57.29578f;
+			if (angle > 1E-6f) transform.rotation = (Quaternion.AngleAxis(angle, omega) * transform.rotation).Normalized();
+		}
+
+		internal void CountStill()
+		{
+			if (v.sqrMagnitude < 0.01f && w.sqrMagnitude < 0.01f) stillSteps++;
+			else stillSteps = 0;
+		}
+	}
+
+	public class Joint : Component
+	{
+		public Vector3 anchor;
+		Rigidbody connected;
+		[NonSerialized] Vector3 attach, worldPivot;
+		[NonSerialized] Quaternion relRot;
+		[NonSerialized] bool pinned;
+
+		/// <summary>Setting it records where the two bodies meet, as the engine's auto-configured connected anchor does.</summary>
+		public Rigidbody connectedBody
+		{
+			get { return connected; }
+			set
+			{
+				connected = value;
+				if (value == null) return;
+				attach = value.transform.InverseTransformPoint(transform.TransformPoint(anchor));
+				relRot = Quaternion.Inverse(value.transform.rotation) * transform.rotation;
+			}
+		}
+
+		/// <summary>The body that swings on this joint: held to the world, or to a kinematic body that drags it.</summary>
+		internal Rigidbody Swung()
+		{
+			Rigidbody own = GetComponent<Rigidbody>();
+			if (own == null) return null;
+			if (connected == null) return own.isKinematic ? null : own;
+			return own.isKinematic && !connected.isKinematic ? connected : null;
+		}
+
+		internal void Hold(float dt)
+		{
+			Rigidbody own = GetComponent<Rigidbody>(), swung = Swung();
+			if (swung == own && own != null)
+			{
+				if (!pinned) { worldPivot = transform.TransformPoint(anchor); pinned = true; }
+				Swing(own, worldPivot, anchor, dt);
+			}
+			else if (swung != null) Swing(connected, transform.TransformPoint(anchor), attach, dt);
+			else if (own != null && connected != null && !own.isKinematic && !connected.isKinematic)
+			{
+				// Two free bodies move as one: they share their momentum and this one keeps its place on the other.
+				float m = own.mass + connected.mass, i1 = own.Inertia, i2 = connected.Inertia;
+				own.velocity = connected.velocity = (own.velocity * own.mass + connected.velocity * connected.mass) / m;
+				own.angularVelocity = connected.angularVelocity = (own.angularVelocity * i1 + connected.angularVelocity * i2) / (i1 + i2);
+				transform.rotation = connected.transform.rotation * relRot;
+				transform.position += connected.transform.TransformPoint(attach) - transform.TransformPoint(anchor);
+			}
+		}
+
+		/// <summary>
+		/// Keeps the body's local point on the pivot. The body's centre stays on the line from the pivot to
+		/// where its own motion took it, so gravity and the pivot's pull swing and spin it about z.
+		/// </summary>
+		static void Swing(Rigidbody body, Vector3 pivot, Vector3 local, float dt)
+		{
+			Transform t = body.transform;
+			Vector3 r = t.position - t.TransformPoint(local), d = t.position - pivot;
+			if (new Vector2(r.x, r.y).magnitude > 1E-3f && new Vector2(d.x, d.y).magnitude > 1E-3f)
+			{
+				double turn = Math.Atan2(d.y, d.x) - Math.Atan2(r.y, r.x);
+				turn = Math.IEEERemainder(turn, 2 * Math.PI);
+				t.rotation = (Quaternion.AngleAxis((float)(turn * 180.0 / Math.PI), Vector3.forward) * t.rotation).Normalized();
+				body.angularVelocity += Vector3.forward * (float)(turn / dt);
+			}
+			t.position += pivot - t.TransformPoint(local);
+			body.velocity = (t.position - body.stepStart) / dt;
+		}
+	}
+
+	public class HingeJoint : Joint { }
+
+	public static class Physics
+	{
+		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
+		const int DefaultRaycastLayers = ~4;
+
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
+		{
+			return Raycast(ray, out hitInfo, distance, DefaultRaycastLayers);
+		}
+
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
+		{
+			hitInfo = new RaycastHit();
+			float best = distance;
+			bool found = false;
+			foreach (Collider c in Engine.All<Collider>())
+			{
+				if (!c.enabled || ((1 << c.gameObject.layer) & layerMask) == 0) continue;
+				float d = c.Intersect(ray);
+				if (d >= 0f && d <= best)
+				{
+					best = d; found = true;
+					hitInfo.collider = c; hitInfo.distance = d; hitInfo.point = ray.origin + ray.direction * d;
+				}
+			}
+			return found;
+		}
+
+		static long Key(Collider a, Collider b) { return ((long)a.GetHashCode() << 32) ^ (uint)b.GetHashCode(); }
+
+		static bool Joined(Rigidbody a, Rigidbody b, List<Joint> joints)
+		{
+			if (a == null || b == null) return false;
+			foreach (Joint j in joints)
+				if (j.connectedBody != null && (j.rigidbody == a && j.connectedBody == b || j.rigidbody == b && j.connectedBody == a)) return true;
+			return false;
+		}
+
+		static Dictionary<long, Collider[]> contacts = new Dictionary<long, Collider[]>();
+		static HashSet<long> triggers = new HashSet<long>();
+
+		internal static void Step(float dt)
+		{
+			List<Joint> joints = Engine.All<Joint>();
+			foreach (Rigidbody rb in Engine.All<Rigidbody>()) rb.Integrate(dt);
+			foreach (Joint j in joints) j.Hold(dt);
+			List<Collider> colliders = Engine.All<Collider>();
+			colliders.RemoveAll(c => !c.enabled);
+			Dictionary<long, Collider[]> nowContacts = new Dictionary<long, Collider[]>();
+			HashSet<long> nowTriggers = new HashSet<long>();
+			foreach (Collider a in colliders)
+			{
+				Rigidbody body = a.attachedRigidbody;
+				if (body == null) continue;
+				foreach (Collider b in colliders)
+				{
+					Rigidbody other = b.attachedRigidbody;
+					if (a == b || other == body || Joined(body, other, joints)) continue;
+					Bounds ba = a.bounds, bb = b.bounds;
+					Vector3 lo = new Vector3(Math.Max(ba.min.x, bb.min.x), Math.Max(ba.min.y, bb.min.y), Math.Max(ba.min.z, bb.min.z));
+					Vector3 hi = new Vector3(Math.Min(ba.max.x, bb.max.x), Math.Min(ba.max.y, bb.max.y), Math.Min(ba.max.z, bb.max.z));
+					if (hi.x < lo.x || hi.y < lo.y || hi.z < lo.z) continue;
+					if (a.isTrigger || b.isTrigger)
+					{
+						long pair = Math.Min(Key(a, b), Key(b, a));
+						if (nowTriggers.Add(pair) && !triggers.Contains(pair)) { Notify(a, "OnTriggerEnter", b); Notify(b, "OnTriggerEnter", a); }
+						continue;
+					}
+					if (body.isKinematic || other != null && !other.isKinematic) continue;
+					Vector3 rel = (other != null ? other.velocity : Vector3.zero) - body.velocity;
+					Push(body, a, b, ba, bb, hi - lo);
+					long key = Key(a, b);
+					nowContacts[key] = new Collider[] { a, b };
+					if (!contacts.ContainsKey(key))
+					{
+						Notify(a, "OnCollisionEnter", new Collision { gameObject = b.gameObject, collider = b, relativeVelocity = rel });
+						Notify(b, "OnCollisionEnter", new Collision { gameObject = a.gameObject, collider = a, relativeVelocity = -rel });
+					}
+				}
+			}
+			foreach (KeyValuePair<long, Collider[]> c in contacts)
+				if (!nowContacts.ContainsKey(c.Key) && !Object.Dead(c.Value[0]))
+					Notify(c.Value[0], "OnCollisionExit", new Collision { gameObject = c.Value[1].gameObject, collider = c.Value[1] });
+			contacts = nowContacts;
+			triggers = nowTriggers;
+			foreach (Rigidbody rb in Engine.All<Rigidbody>()) rb.CountStill();
+		}
+
+		/// <summary>Moves the body out of a static box along the shallowest axis, stops its motion into it and applies friction.</summary>
+		static void Push(Rigidbody body, Collider a, Collider b, Bounds ba, Bounds bb, Vector3 overlap)
+		{
+			Vector3 n = overlap.y <= overlap.x ? new Vector3(0f, ba.center.y >= bb.center.y ? 1f : -1f, 0f)
+				: new Vector3(ba.center.x >= bb.center.x ? 1f : -1f, 0f, 0f);
+			float depth = n.y != 0f ? overlap.y : overlap.x;
+			body.transform.position += n * depth;
+			Vector3 v = body.velocity;
+			float vn = Vector3.Dot(v, n);
+			if (vn >= 0f) return;
+			PhysicMaterial ma = a.material, mb = b.material;
+			float mu = ((ma != null ? ma.dynamicFriction : 0.6f) + (mb != null ? mb.dynamicFriction : 0.6f)) * 0.5f;
+			float bounce = Math.Max(ma != null ? ma.bounciness : 0f, mb != null ? mb.bounciness : 0f);
+			Vector3 vt = v - n * vn;
+			float slow = Math.Min(vt.magnitude, -vn * mu);
+			vt = vt - vt.normalized * slow;
+			body.velocity = vt - n * vn * bounce;
+			body.angularVelocity = body.angularVelocity * (1f - Math.Min(1f, mu * 0.5f));
+		}
+
+		static void Notify(Collider c, string message, object arg)
+		{
+			Engine.SendMessage(c.gameObject, message, arg);
+			Rigidbody rb = c.attachedRigidbody;
+			if (rb != null && rb.gameObject != c.gameObject) Engine.SendMessage(rb.gameObject, message, arg);
+		}
+	}
+}
