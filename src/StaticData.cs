@@ -5,6 +5,11 @@ public static class StaticData
 	
 	private static float lastTime = Time.time;
 	
+	/// <summary>
+	/// km/h to m/s.
+	/// </summary>
+	public const float KM2M = 1f / 3.6f;
+	
 	public static float stabilizeForce = 300;
 	public static float stabilizeFriction = 8;
 	
@@ -13,6 +18,23 @@ public static class StaticData
 		Localize.Start();
 		ApplicationPrefs.init();
     }
+
+	/// <summary>
+	/// The first touch, else the left mouse button. deltaTime is the time since the previous call.
+	/// </summary>
+	public static void getScreenInput (out bool pressed, out Vector3 position, out float deltaTime)
+	{
+		if (Input.touchCount > 0) {
+			Touch touch = Input.touches [0];
+			pressed = touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled;
+			position = touch.position;
+		} else {
+			pressed = Input.GetMouseButton (0);
+			position = Input.mousePosition;
+		}
+		deltaTime = Time.time - lastTime;
+		lastTime = Time.time;
+	}
 
 	/// <summary>
 	/// Combined world-space box of every child renderer. A tile with no renderers gets a zero-size

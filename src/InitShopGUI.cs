@@ -1,0 +1,48 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds one GUI per SHOP_GUI value and switches between them; opens on ShopData.shopGUI.
+/// </summary>
+public class InitShopGUI : MonoBehaviour
+{
+	public GUIManager[] guis;
+	public AudioSource buySound;
+	public AudioSource clickSound;
+	
+	private static InitShopGUI instance;
+	private static SHOP_GUI selectedTabGUI;
+	
+	public static SHOP_GUI SelectedTabGUI
+	{
+		get { return selectedTabGUI; }
+	}
+	
+	public static SHOP_GUI CurrentGUI
+	{
+		set
+		{
+			selectedTabGUI = value;
+			GUIManager.setGUI(instance.guis[(int)value]);
+		}
+	}
+	
+	public static void PlayBuy()
+	{
+		instance.buySound.Play();
+	}
+	
+	public static void PlayClick()
+	{
+		instance.clickSound.Play();
+	}
+	
+	void Awake()
+	{
+		instance = this;
+	}
+	
+	void Start()
+	{
+		CurrentGUI = ShopData.shopGUI;
+	}
+}
