@@ -1,0 +1,79 @@
+using UnityEngine;
+using Xunit;
+
+public class AchievementTests
+{
+	// Array positions: 0 Distance 1, 3 without gadgets 1, 6 spend coins 1, 7 stage 1, 8 Distance 2,
+	// 9 Distance 3, 36 spend coins 2, 38 stage 2, 39 stage 3.
+
+	/// <summary>The round's message on a game GUI, and the camera that plays the coin sound.</summary>
+	static GUIWrapper GameGui()
+	{
+		GameObject text = new GameObject("message");
+		text.AddComponent<GUIText>();
+		GUIWrapper message = text.AddComponent<GUIWrapper>();
+		GameObject gui = new GameObject("GUIGame");
+		text.transform.parent = gui.transform;
+		gui.AddComponent<GUIManager>();
+		gui.AddComponent<RoundManager>().achievementMessage = message;
+		GameObject camera = new GameObject("Camera");
+		camera.AddComponent<Camera>();
+		camera.AddComponent<AudioSource>();
+		camera.AddComponent<CameraScript>().coin = new AudioClip { name = "coin" };
+		ApplicationPrefs.initRoundData();
+		return message;
+	}
+
+	[Fact]
+	public void InFlightPassedTiersGiveWayToTheNextAndShowTheirName()
+	{
+		TestEnv.Fresh();
+		GUIWrapper message = GameGui();
+		ApplicationPrefs.RoundDistance = 250f;
+		AchievementManager.checkAchievements(ACHIEVEMENT_CHECK_SITE.INGAME);
+		Assert.Equal(ACHIEVEMENT_STATUS.achieved, ApplicationPrefs.getAchievementValue(0));
+		Assert.Equal(ACHIEVEMENT_STATUS.achieved, ApplicationPrefs.getAchievementValue(8));
+		Assert.Equal(ACHIEVEMENT_STATUS.notAchieved, ApplicationPrefs.getAchievementValue(9));
+		Assert.Equal(9, ApplicationPrefs.CurrentAchievements[0]);
+		Assert.Equal(26, ApplicationPrefs.CurrentAchievements[3]);
+		Assert.Equal(7, ApplicationPrefs.CurrentAchievements[7]);
+		Assert.True(message.Visible);
+		Assert.Equal("Far flyer 2", message.guiText.text);
+		Assert.Contains("sound: Camera coin", Engine.Log);
+		Assert.Equal(3, AchievementManager.getAchievedButNoExchanged());
+	}
+
+	[Fact]
+	public void AtTheEndEachStagePassedUnlocksACowWithoutAMessage()
+	{
+		TestEnv.Fresh();
+		GUIWrapper message = GameGui();
+		message.Visible = false;
+		ApplicationPrefs.RoundDistance = CowData.calculateDistanceByStage(2);
+		AchievementManager.checkAchievements(ACHIEVEMENT_CHECK_SITE.END);
+		Assert.Equal(COW_ID.VIKING_COW, ApplicationPrefs.UnblockedCow);
+		Assert.Equal(ACHIEVEMENT_STATUS.achieved, ApplicationPrefs.getAchievementValue(38));
+		Assert.Equal(39, ApplicationPrefs.CurrentAchievements[7]);
+		Assert.Equal(0, ApplicationPrefs.CurrentAchievements[0]);
+		Assert.False(message.Visible);
+
+		AchievementManager.checkAchievements(ACHIEVEMENT_CHECK_SITE.END);
+		Assert.Equal(COW_ID.VIKING_COW, ApplicationPrefs.UnblockedCow);
+	}
+
+	[Fact]
+	public void SpendingCoinsCountsAndIsCheckedOnItsOwn()
+	{
+		TestEnv.Fresh();
+		ApplicationPrefs.init();
+		ApplicationPrefs.initRoundData();
+		ApplicationPrefs.RoundDistance = 100000f;
+		ApplicationPrefs.Money = 100;
+		Assert.Equal(0, ApplicationPrefs.MoneySpend);
+		ApplicationPrefs.Money = 40;
+		Assert.Equal(60, ApplicationPrefs.MoneySpend);
+		Assert.Equal(36, ApplicationPrefs.CurrentAchievements[6]);
+		Assert.Equal(0, ApplicationPrefs.CurrentAchievements[0]);
+		Assert.Equal(COW_ID.SIMPLE_COW, ApplicationPrefs.UnblockedCow);
+	}
+}
