@@ -110,6 +110,7 @@ namespace UnityEngine
 		[NonSerialized] Vector3 force, torque;
 		[NonSerialized] internal Vector3 kinematicVelocity, stepStart;
 		[NonSerialized] int stillSteps;
+		[NonSerialized] internal bool held;
 
 		public Vector3 velocity { get { return isKinematic ? kinematicVelocity : v; } set { v = value; stillSteps = 0; } }
 		public Vector3 angularVelocity { get { return w; } set { w = value; stillSteps = 0; } }
@@ -159,12 +160,21 @@ namespace UnityEngine
 				return;
 			}
 			stepStart = transform.position;
+			if (held) return;
 			v += ((useGravity ? Physics.gravity : Vector3.zero) + force / mass) * dt;
 			transform.position += v * dt;
 			w += torque / Inertia * dt;
 			w = w * (1f - 0.05f * dt);
 			Turn(w, dt);
 			force = torque = Vector3.zero;
+		}
+
+		/// <summary>The torque gathered this step, for the joint that turns a held body.</summary>
+		internal Vector3 TakeTorque()
+		{
+			Vector3 t = torque;
+			force = torque = Vector3.zero;
+			return t;
 		}
 
 		void Turn(Vector3 omega, float dt)
@@ -184,9 +194,9 @@ namespace UnityEngine
 	{
 		public Vector3 anchor;
 		Rigidbody connected;
-		[NonSerialized] Vector3 attach, worldPivot;
+		[NonSerialized] Vector3 attach, worldPivot, lastPivot, lastPivotVelocity;
 		[NonSerialized] Quaternion relRot;
-		[NonSerialized] bool pinned;
+		[NonSerialized] bool swinging;
 
 		/// <summary>Setting it records where the two bodies meet, as the engine's auto-configured connected anchor does.</summary>
 		public Rigidbody connectedBody
@@ -195,6 +205,7 @@ namespace UnityEngine
 			set
 			{
 				connected = value;
+				swinging = false;
 				if (value == null) return;
 				attach = value.transform.InverseTransformPoint(transform.TransformPoint(anchor));
 				relRot = Quaternion.Inverse(value.transform.rotation) * transform.rotation;
@@ -213,12 +224,20 @@ namespace UnityEngine
 		internal void Hold(float dt)
 		{
 			Rigidbody own = GetComponent<Rigidbody>(), swung = Swung();
-			if (swung == own && own != null)
+			if (swung != null)
 			{
-				if (!pinned) { worldPivot = transform.TransformPoint(anchor); pinned = true; }
-				Swing(own, worldPivot, anchor, dt);
+				bool world = swung == own;
+				Vector3 pivot = world ? worldPivot : transform.TransformPoint(anchor);
+				if (!swinging)
+				{
+					if (world) pivot = worldPivot = transform.TransformPoint(anchor);
+					lastPivot = pivot; lastPivotVelocity = Vector3.zero; swinging = true;
+				}
+				Vector3 pivotVelocity = (pivot - lastPivot) / dt, pull = (pivotVelocity - lastPivotVelocity) / dt;
+				if (pull.magnitude > 60f) pull = pull.normalized * 60f;
+				lastPivot = pivot; lastPivotVelocity = pivotVelocity;
+				Swing(swung, pivot, world ? anchor : attach, pull, dt);
 			}
-			else if (swung != null) Swing(connected, transform.TransformPoint(anchor), attach, dt);
 			else if (own != null && connected != null && !own.isKinematic && !connected.isKinematic)
 			{
 				// Two free bodies move as one: they share their momentum and this one keeps its place on the other.
@@ -231,20 +250,21 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Keeps the body's local point on the pivot. The body's centre stays on the line from the pivot to
-		/// where its own motion took it, so gravity and the pivot's pull swing and spin it about z.
+		/// A hinge about z through the pivot: gravity, the pivot's own acceleration and the torques on the
+		/// body turn it about the pivot, which keeps the body's local point on it.
 		/// </summary>
-		static void Swing(Rigidbody body, Vector3 pivot, Vector3 local, float dt)
+		static void Swing(Rigidbody body, Vector3 pivot, Vector3 local, Vector3 pull, float dt)
 		{
 			Transform t = body.transform;
-			Vector3 r = t.position - t.TransformPoint(local), d = t.position - pivot;
-			if (new Vector2(r.x, r.y).magnitude > 1E-3f && new Vector2(d.x, d.y).magnitude > 1E-3f)
-			{
-				double turn = Math.Atan2(d.y, d.x) - Math.Atan2(r.y, r.x);
-				turn = Math.IEEERemainder(turn, 2 * Math.PI);
-				t.rotation = (Quaternion.AngleAxis((float)(turn * 180.0 / Math.PI), Vector3.forward) * t.rotation).Normalized();
-				body.angularVelocity += Vector3.forward * (float)(turn / dt);
-			}
+			Vector3 r = t.position - t.TransformPoint(local);
+			Vector3 g = body.useGravity ? Physics.gravity : Vector3.zero;
+			float iPivot = body.Inertia + body.mass * (r.x * r.x + r.y * r.y);
+			float torque = Vector3.Cross(r, (g - pull) * body.mass).z + body.TakeTorque().z;
+			Vector3 w = body.angularVelocity;
+			w.z = (w.z + torque / iPivot * dt) * (1f - 0.05f * dt);
+			body.angularVelocity = new Vector3(0f, 0f, w.z);
+			float angle = w.z * dt * 57.29578f;
+			if (Math.Abs(angle) > 1E-6f) t.rotation = (Quaternion.AngleAxis(angle, Vector3.forward) * t.rotation).Normalized();
 			t.position += pivot - t.TransformPoint(local);
 			body.velocity = (t.position - body.stepStart) / dt;
 		}
@@ -296,7 +316,10 @@ namespace UnityEngine
 		internal static void Step(float dt)
 		{
 			List<Joint> joints = Engine.All<Joint>();
-			foreach (Rigidbody rb in Engine.All<Rigidbody>()) rb.Integrate(dt);
+			List<Rigidbody> bodies = Engine.All<Rigidbody>();
+			foreach (Rigidbody rb in bodies) rb.held = false;
+			foreach (Joint j in joints) { Rigidbody swung = j.Swung(); if (swung != null) swung.held = true; }
+			foreach (Rigidbody rb in bodies) rb.Integrate(dt);
 			foreach (Joint j in joints) j.Hold(dt);
 			List<Collider> colliders = Engine.All<Collider>();
 			colliders.RemoveAll(c => !c.enabled);
@@ -337,7 +360,7 @@ namespace UnityEngine
 					Notify(c.Value[0], "OnCollisionExit", new Collision { gameObject = c.Value[1].gameObject, collider = c.Value[1] });
 			contacts = nowContacts;
 			triggers = nowTriggers;
-			foreach (Rigidbody rb in Engine.All<Rigidbody>()) rb.CountStill();
+			foreach (Rigidbody rb in bodies) rb.CountStill();
 		}
 
 		/// <summary>Moves the body out of a static box along the shallowest axis, stops its motion into it and applies friction.</summary>
