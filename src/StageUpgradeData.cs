@@ -40,7 +40,7 @@ public static class StageUpgradeData
 	//	Speed given by a bumper, forward and up
 	static Vector2[] bumperImpulse = {new Vector2(12f, 10f), new Vector2(14f, 12f), new Vector2(16f, 14f), new Vector2(18f, 16f), new Vector2(20f, 18f), new Vector2(22f, 20f)};
 	//	Metres flown per bonus coin
-	static float[] moneyLuckyValue = {50f, 40f, 32f, 25f, 20f, 15f};
+	static float[] moneyLuckyValue = {10f, 8f, 6.5f, 5f, 4f, 3f};
 	
 	public static float getLaunchVelocity()
 	{

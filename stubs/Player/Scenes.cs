@@ -10,6 +10,7 @@ static partial class Scenes
 		{
 			case 0: MainMenu(); break;
 			case 1: Loading(); break;
+			case 2: Game(); break;
 		}
 	}
 

@@ -111,6 +111,8 @@ namespace UnityEngine
 		[NonSerialized] internal Vector3 kinematicVelocity, stepStart;
 		[NonSerialized] int stillSteps;
 		[NonSerialized] internal bool held;
+		/// <summary>The scene's constraints: no motion along z, turns about z only.</summary>
+		internal bool freezeZ;
 
 		public Vector3 velocity { get { return isKinematic ? kinematicVelocity : v; } set { v = value; stillSteps = 0; } }
 		public Vector3 angularVelocity { get { return w; } set { w = value; stillSteps = 0; } }
@@ -185,6 +187,11 @@ namespace UnityEngine
 
 		internal void CountStill()
 		{
+			if (freezeZ && !isKinematic)
+			{
+				transform.position = new Vector3(transform.position.x, transform.position.y, stepStart.z);
+				v.z = w.x = w.y = 0f;
+			}
 			if (v.sqrMagnitude < 0.01f && w.sqrMagnitude < 0.01f) stillSteps++;
 			else stillSteps = 0;
 		}

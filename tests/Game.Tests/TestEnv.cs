@@ -13,6 +13,7 @@ static class TestEnv
 		string path = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"), "playerprefs");
 		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", path);
 		Engine.Reset();
+		UnityEngine.Random.generator = new System.Random(7);
 		Localize.Start();
 		Localize.language = LANGUAGE.English;
 		Localize.metric = METRIC.meter;
@@ -35,10 +36,27 @@ static class TestEnv
 		return null;
 	}
 
+	/// <summary>Scene 2 after the camera has moved in, then a throw; the default one is fast.</summary>
+	public static void Throw(string drag = "drag 512 201 1000 700 0.1")
+	{
+		Do("wait 2", drag);
+	}
+
+	/// <summary>Runs the game until the round has ended.</summary>
+	public static void UntilLanded()
+	{
+		for (int i = 0; i < 120 && CowScript.Stat != COWSTAT.LAND; i++) Do("wait 0.5");
+		Assert.Equal(COWSTAT.LAND, CowScript.Stat);
+	}
+
 	public static string Do(params string[] commands)
 	{
 		string output = "";
-		foreach (string c in commands) output += Program.Run(c);
+		foreach (string c in commands)
+		{
+			output += Program.Run(c);
+			Assert.DoesNotContain("exception:", output + string.Join("\n", Engine.Log));
+		}
 		return output;
 	}
 }
