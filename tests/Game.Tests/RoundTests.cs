@@ -96,8 +96,10 @@ public class RoundTests
 	public void OnTheStatsPlayStartsANewRoundInPlaceAndTheOtherButtonsLeave()
 	{
 		TestEnv.Open(2);
+		Localize.metric = METRIC.yard;
 		TestEnv.Throw("drag 512 201 662 276 0.2");
 		TestEnv.UntilLanded();
+		Assert.Matches("gui RoundDistance \"\\d+y\"", TestEnv.Do("wait 0.1", "show"));
 		TestEnv.Do("wait 0.5", "tap Play", "wait 0.1");
 		Assert.Equal(new[] { 2 }, Engine.OpenScenes);
 		Assert.Equal(COWSTAT.READY_TO_LAUNCH, CowScript.Stat);
