@@ -8,29 +8,29 @@ public static class StageUpgradeData
 {
 	public static StageUpgradeInfo[] launchUpgradeInfo = {
 		new StageUpgradeInfo(0, 0),
-		new StageUpgradeInfo(100, 1),
-		new StageUpgradeInfo(300, 2),
-		new StageUpgradeInfo(700, 4),
-		new StageUpgradeInfo(1500, 6),
-		new StageUpgradeInfo(3000, 8)
+		new StageUpgradeInfo(50, 1),
+		new StageUpgradeInfo(200, 2),
+		new StageUpgradeInfo(500, 4),
+		new StageUpgradeInfo(1200, 6),
+		new StageUpgradeInfo(2500, 8)
 	};
 	
 	public static StageUpgradeInfo[] bumperUpgradeInfo = {
 		new StageUpgradeInfo(0, 0),
-		new StageUpgradeInfo(150, 1),
-		new StageUpgradeInfo(400, 3),
-		new StageUpgradeInfo(900, 5),
-		new StageUpgradeInfo(1800, 7),
-		new StageUpgradeInfo(3500, 9)
+		new StageUpgradeInfo(80, 1),
+		new StageUpgradeInfo(300, 3),
+		new StageUpgradeInfo(700, 5),
+		new StageUpgradeInfo(1500, 7),
+		new StageUpgradeInfo(3000, 9)
 	};
 	
 	public static StageUpgradeInfo[] moneyLuckyUpgradeInfo = {
 		new StageUpgradeInfo(0, 0),
-		new StageUpgradeInfo(200, 2),
-		new StageUpgradeInfo(500, 3),
-		new StageUpgradeInfo(1000, 5),
-		new StageUpgradeInfo(2000, 7),
-		new StageUpgradeInfo(4000, 10)
+		new StageUpgradeInfo(120, 2),
+		new StageUpgradeInfo(400, 3),
+		new StageUpgradeInfo(900, 5),
+		new StageUpgradeInfo(1800, 7),
+		new StageUpgradeInfo(3500, 10)
 	};
 	
 	//	Launch speed cap in m/s

@@ -11,6 +11,7 @@ static partial class Scenes
 			case 0: MainMenu(); break;
 			case 1: Loading(); break;
 			case 2: Game(); break;
+			case 5: Shop(); break;
 		}
 	}
 

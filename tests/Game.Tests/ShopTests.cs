@@ -1,0 +1,108 @@
+using UnityEngine;
+using Xunit;
+
+public class ShopTests
+{
+	static void OpenShop(int level, int money, SHOP_GUI tab = SHOP_GUI.stage)
+	{
+		TestEnv.Fresh();
+		ApplicationPrefs.init();
+		ApplicationPrefs.Level = level;
+		ApplicationPrefs.Money = money;
+		ShopData.shopGUI = tab;
+		TestEnv.Open(5, true);
+	}
+
+	[Fact]
+	public void TheShopOpensOnTheTabAskedForAndATabTappedOpensItsGui()
+	{
+		OpenShop(0, 120, SHOP_GUI.achievements);
+		string screen = TestEnv.Do("show");
+		Assert.Equal(SHOP_GUI.achievements, InitShopGUI.SelectedTabGUI);
+		Assert.Equal("Shopachievements(Clone)", GUIManager.Instance.gameObject.name);
+		Assert.Contains("gui Coins \"120\"", screen);
+		Assert.DoesNotContain("LaunchButton", screen);
+
+		screen = TestEnv.Do("tap StageTab", "show");
+		Assert.Equal("Shopstage(Clone)", GUIManager.Instance.gameObject.name);
+		Assert.Contains("gui StageTab [stagetab_current] (x:302 y:683 w:200 h:70)\n", screen);
+		Assert.Contains("gui StageTabText \"Stage\"", screen);
+		Assert.Contains("gui LaunchButton [upgrade_launch]", screen);
+		Assert.Contains("gui Coins \"120\"", screen);
+
+		TestEnv.Do("tap GadgetsTab");
+		Assert.Equal(SHOP_GUI.gadgets, InitShopGUI.SelectedTabGUI);
+		Assert.DoesNotContain("LaunchButton", TestEnv.Do("show"));
+	}
+
+	[Fact]
+	public void EachUpgradeShowsItsNextPriceOrTheLevelItNeedsOrItsLimit()
+	{
+		OpenShop(0, 0);
+		string screen = TestEnv.Do("show");
+		Assert.Contains("gui Description \"Throw the cow faster.\"", screen);
+		Assert.Contains("gui Requirements \"You need level 1\"", screen);
+		Assert.DoesNotContain("gui Price", screen);
+		Assert.DoesNotContain("gui ActionButton", screen);
+		Assert.DoesNotContain("LaunchFrame", TestEnv.Do("tap BumpersButton", "show"));
+
+		ApplicationPrefs.Level = 10;
+		string[] buttons = { "LaunchButton", "BumpersButton", "MoneyLuckyButton" };
+		StageUpgradeInfo[][] infos = { StageUpgradeData.launchUpgradeInfo, StageUpgradeData.bumperUpgradeInfo, StageUpgradeData.moneyLuckyUpgradeInfo };
+		for (int b = 0; b < 3; b++)
+			for (int level = 0; level <= 5; level++)
+			{
+				ApplicationPrefs.LaunchUpgrade = ApplicationPrefs.BumperUpgrade = ApplicationPrefs.MoneyLuckyUpgrade = level;
+				screen = TestEnv.Do("tap " + buttons[b], "show");
+				if (level < 5)
+				{
+					Assert.Contains("gui Price \"" + infos[b][level + 1].price + "\"", screen);
+					Assert.Matches("gui ActionButton \\[button_action\\] \\(.*\\) touchable", screen);
+					Assert.Contains("gui ActionText \"Upgrade\"", screen);
+					Assert.DoesNotContain("gui Requirements", screen);
+				}
+				else
+				{
+					Assert.Contains("gui Description \"This upgrade is at its highest level.\"", screen);
+					Assert.DoesNotContain("gui Price", screen);
+					Assert.DoesNotContain("gui ActionButton", screen);
+				}
+			}
+	}
+
+	[Fact]
+	public void BuyingTakesThePriceRaisesTheUpgradeAndTheNextRoundUsesIt()
+	{
+		OpenShop(2, 450, SHOP_GUI.gadgets);
+		ApplicationPrefs.BumperUpgrade = 3;
+		string screen = TestEnv.Do("tap StageTab", "tap ActionButton", "show");
+		Assert.Equal(1, ApplicationPrefs.LaunchUpgrade);
+		Assert.Equal(400, ApplicationPrefs.Money);
+		Assert.Equal(50, ApplicationPrefs.MoneySpend);
+		Assert.Equal(36, ApplicationPrefs.CurrentAchievements[6]);
+		Assert.Contains("sound: BuySound buy", screen);
+		Assert.Contains("gui Coins \"400\"", screen);
+		Assert.Contains("gui LaunchStar1 [star_filled]", screen);
+		Assert.Contains("gui LaunchStar2 [star_empty]", screen);
+		Assert.Contains("gui BumpersStar3 [star_filled]", screen);
+		Assert.Contains("gui BumpersStar4 [star_empty]", screen);
+		Assert.Contains("gui Price \"200\"", screen);
+
+		TestEnv.Open(2, true);
+		Assert.Equal(36f, CowData.VelMaxImpulse);
+		Assert.Equal(35f, TestEnv.Find<BumperLayerControllerScript>("BumperLayer").tileSize);
+	}
+
+	[Fact]
+	public void TooFewCoinsOpensThePurchaseTabAndBuysNothing()
+	{
+		OpenShop(5, 40);
+		string screen = TestEnv.Do("tap StageTab", "tap ActionButton", "show");
+		Assert.Equal(SHOP_GUI.purchase, InitShopGUI.SelectedTabGUI);
+		Assert.Equal(0, ApplicationPrefs.LaunchUpgrade);
+		Assert.Equal(40, ApplicationPrefs.Money);
+		Assert.DoesNotContain("sound: BuySound", screen);
+		Assert.DoesNotContain("LaunchButton", screen);
+		Assert.Contains("gui Coins \"40\"", screen);
+	}
+}
