@@ -539,10 +539,10 @@ public class CowDialog : MonoBehaviour {
 		end = true;
 		
 		// Compares the selected conversation with ApplicationPrefs.UnblockedCow. When playCow is
-		// lower, the scene at build index 6 is loaded; otherwise the game running underneath is
-		// resumed.
+		// lower, the scene at build index 6 is loaded again over the game for the next story;
+		// otherwise the game running underneath is resumed.
 		if (playCow < ApplicationPrefs.UnblockedCow)
-			Application.LoadLevel(6);
+			Application.LoadLevelAdditive(6);
 		else {
 			// Turns the game GUI back on before StatsScript.resumePause lets the game run again.
 			GUIManager.GUIEnable = true;

@@ -12,6 +12,11 @@ static partial class Scenes
 			case 1: Loading(); break;
 			case 2: Game(); break;
 			case 5: Shop(); break;
+			case 6: CowStories(); break;
+			case 7: Credits(); break;
+			case 8: Tutorial(); break;
+			case 9: Story(0); break;
+			case 10: Story(1); break;
 		}
 	}
 
