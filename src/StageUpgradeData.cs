@@ -34,7 +34,7 @@ public static class StageUpgradeData
 	};
 	
 	//	Launch speed cap in m/s
-	static float[] launchVelocity = {30f, 36f, 42f, 48f, 54f, 60f};
+	static float[] launchVelocity = {50f, 56f, 62f, 68f, 75f, 83f};
 	//	Distance between bumper slots, in metres
 	static float[] bumperDensity = {60f, 50f, 42f, 35f, 28f, 22f};
 	//	Speed given by a bumper, forward and up

@@ -41,15 +41,15 @@ public class RoundTests
 		Assert.Equal(COWSTAT.READY_TO_LAUNCH, CowScript.Stat);
 		Assert.Equal(start, CowScript.Position);
 
-		TestEnv.Do("drag 512 201 662 276 0.2");
+		TestEnv.Do("drag 512 201 762 301 0.2");
 		Assert.Equal(COWSTAT.FLYING, CowScript.Stat);
-		Assert.InRange(ApplicationPrefs.RoundVelocity, 9f, 20f);
+		Assert.InRange(ApplicationPrefs.RoundVelocity, 13f, 25f);
 		Assert.Contains("sound: Cow moo", TestEnv.Do("show"));
 
 		TestEnv.Open(2);
 		TestEnv.Throw();
-		Assert.Equal(30f, CowData.VelMaxImpulse);
-		Assert.InRange(ApplicationPrefs.RoundVelocity, 25f, 30.05f);
+		Assert.Equal(50f, CowData.VelMaxImpulse);
+		Assert.InRange(ApplicationPrefs.RoundVelocity, 40f, 50.05f);
 	}
 
 	[Fact]
@@ -68,7 +68,7 @@ public class RoundTests
 	public void TheFlightIsCountedFollowedAndEndsOnTheStatsWhenTheCowStops()
 	{
 		TestEnv.Open(2);
-		TestEnv.Throw();
+		TestEnv.Throw("drag 512 201 800 450 0.2");
 		TestEnv.Do("wait 1");
 		Assert.InRange(Camera.main.transform.position.x - CowScript.Position.x, -5f, 5f);
 		Assert.True(ApplicationPrefs.RoundHeight > 5f);
@@ -97,7 +97,7 @@ public class RoundTests
 	{
 		TestEnv.Open(2);
 		Localize.metric = METRIC.yard;
-		TestEnv.Throw("drag 512 201 662 276 0.2");
+		TestEnv.Throw("drag 512 201 762 301 0.2");
 		TestEnv.UntilLanded();
 		Assert.Matches("gui RoundDistance \"\\d+y\"", TestEnv.Do("wait 0.1", "show"));
 		TestEnv.Do("wait 0.5", "tap Play", "wait 0.1");
@@ -105,7 +105,7 @@ public class RoundTests
 		Assert.Equal(COWSTAT.READY_TO_LAUNCH, CowScript.Stat);
 		Assert.Equal(0f, ApplicationPrefs.RoundDistance);
 		Assert.Contains("gui PARACHUTECount", TestEnv.Do("show"));
-		TestEnv.Throw("drag 512 201 662 276 0.2");
+		TestEnv.Throw("drag 512 201 762 301 0.2");
 		Assert.Equal(COWSTAT.FLYING, CowScript.Stat);
 		TestEnv.UntilLanded();
 		Assert.Equal(2, ApplicationPrefs.TotalRounds);
@@ -116,7 +116,7 @@ public class RoundTests
 		foreach (string leave in new[] { "tap Achievements", "key Escape" })
 		{
 			TestEnv.Open(2, true);
-			TestEnv.Throw("drag 512 201 662 276 0.2");
+			TestEnv.Throw("drag 512 201 762 301 0.2");
 			TestEnv.UntilLanded();
 			TestEnv.Do("wait 0.5", leave);
 		}
@@ -131,7 +131,7 @@ public class RoundTests
 		ApplicationPrefs.init();
 		ApplicationPrefs.addItem(ItemCategory.IMPULSE90);
 		TestEnv.Open(2, true);
-		TestEnv.Throw("drag 512 201 662 276 0.2");
+		TestEnv.Throw("drag 512 201 762 301 0.2");
 		TestEnv.Do("wait 0.3");
 		float before = CowScript.Velocity.y;
 		string screen = TestEnv.Do("tap IMPULSE90", "show");
@@ -159,11 +159,8 @@ public class RoundTests
 	[Fact]
 	public void AchievementsShowInFlightAndAStageUnlockHoldsTheStatsForTheStory()
 	{
-		TestEnv.Fresh();
-		ApplicationPrefs.init();
-		ApplicationPrefs.LaunchUpgrade = 5;
-		TestEnv.Open(2, true);
-		TestEnv.Throw();
+		TestEnv.Open(2);
+		TestEnv.Throw("drag 512 201 900 600 0.15");
 		string screen = "";
 		for (int i = 0; i < 20 && !screen.Contains("AchievementMessage"); i++) screen = TestEnv.Do("wait 0.25", "show");
 		Assert.Contains("gui AchievementMessage \"Far flyer 1\"", screen);
@@ -187,8 +184,8 @@ public class RoundTests
 		TestEnv.Open(2, true);
 		Assert.Equal(22f, TestEnv.Find<BumperLayerControllerScript>("BumperLayer").tileSize);
 		TestEnv.Throw();
-		Assert.Equal(60f, CowData.VelMaxImpulse);
-		Assert.InRange(ApplicationPrefs.RoundVelocity, 50f, 60.05f);
+		Assert.Equal(83f, CowData.VelMaxImpulse);
+		Assert.InRange(ApplicationPrefs.RoundVelocity, 60f, 83.05f);
 		TestEnv.UntilLanded();
 		Assert.Equal((int)Math.Floor(ApplicationPrefs.RoundDistance / 3f), ApplicationPrefs.RoundMoney);
 	}

@@ -89,7 +89,7 @@ public class ShopTests
 		Assert.Contains("gui Price \"200\"", screen);
 
 		TestEnv.Open(2, true);
-		Assert.Equal(36f, CowData.VelMaxImpulse);
+		Assert.Equal(56f, CowData.VelMaxImpulse);
 		Assert.Equal(35f, TestEnv.Find<BumperLayerControllerScript>("BumperLayer").tileSize);
 	}
 

@@ -77,7 +77,7 @@ public class StoryTests
 	static StatsScript RoundThatUnlocks(COW_ID unlocked, COW_ID played)
 	{
 		TestEnv.Open(2);
-		TestEnv.Throw("drag 512 201 662 276 0.2");
+		TestEnv.Throw("drag 512 201 762 301 0.2");
 		ApplicationPrefs.UnblockedCow = unlocked;
 		CowDialog.playCow = played;
 		TestEnv.UntilLanded();
