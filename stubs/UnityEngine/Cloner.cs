@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: Object.Instantiate. It clones a whole hierarchy, copies each script's
-// serialized fields (public or [SerializeField], of types the engine serializes) and each engine
+// serialized fields (public ones, of types the engine serializes) and each engine
 // component's state, and points references that lead inside the original at their clones.
 using System;
 using System.Collections;
@@ -66,9 +66,7 @@ namespace UnityEngine
 
 		static bool Serialized(FieldInfo f)
 		{
-			if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute))) return false;
-			if (!f.IsPublic && !f.IsDefined(typeof(SerializeField))) return false;
-			return SerializedType(f.FieldType);
+			return f.IsPublic && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)) && SerializedType(f.FieldType);
 		}
 
 		static bool SerializedType(Type t)

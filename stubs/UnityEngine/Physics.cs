@@ -25,8 +25,8 @@ namespace UnityEngine
 
 	public class PhysicMaterial : Object
 	{
-		public float dynamicFriction = 0.6f;
-		public float bounciness;
+		internal float dynamicFriction = 0.6f;
+		internal float bounciness;
 	}
 
 	public class Collider : Component
@@ -35,7 +35,7 @@ namespace UnityEngine
 		public bool isTrigger;
 		public PhysicMaterial material;
 
-		public Rigidbody attachedRigidbody
+		internal Rigidbody attachedRigidbody
 		{
 			get { for (Transform t = transform; t != null; t = t.parent) { Rigidbody rb = t.gameObject.rigidbody; if (rb != null) return rb; } return null; }
 		}
@@ -105,7 +105,7 @@ namespace UnityEngine
 	{
 		public float mass = 1f;
 		public bool isKinematic;
-		public bool useGravity = true;
+		internal bool useGravity = true;
 		Vector3 v, w;
 		[NonSerialized] Vector3 force, torque;
 		[NonSerialized] internal Vector3 kinematicVelocity, stepStart;

@@ -7,7 +7,7 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Color color = Color.white;
-		public Vector2 mainTextureOffset;
+		internal Vector2 mainTextureOffset;
 		public Material() { }
 		public Material(Material source) { color = source.color; mainTextureOffset = source.mainTextureOffset; name = source.name; }
 	}
@@ -15,7 +15,7 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public bool enabled = true;
-		public Material sharedMaterial;
+		internal Material sharedMaterial;
 		/// <summary>The size of the mesh, a unit cube unless set.</summary>
 		internal Vector3 meshSize = Vector3.one;
 		[NonSerialized] bool ownMaterial;
@@ -102,12 +102,12 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		internal Texture2D(int width, int height) { this.width = width; this.height = height; }
 	}
 
 	public class Font : Object
 	{
-		public int fontSize = 16;
+		internal int fontSize = 16;
 	}
 
 	public class GUIElement : Behaviour { }
@@ -136,12 +136,11 @@ namespace UnityEngine
 	public class GUIStyle
 	{
 		public Font font;
-		public int fontSize;
 
 		/// <summary>Half the font size per character of the longest line, 1.2 font sizes per line.</summary>
 		public Vector2 CalcSize(GUIContent content)
 		{
-			int size = fontSize > 0 ? fontSize : font != null ? font.fontSize : 16, longest = 0;
+			int size = font != null ? font.fontSize : 16, longest = 0;
 			string[] lines = (content.text ?? "").Split('\n');
 			foreach (string l in lines) longest = Math.Max(longest, l.Length);
 			return new Vector2(longest * size * 0.5f, lines.Length * size * 1.2f);
