@@ -6,28 +6,17 @@ public class AchievementTests
 	// Array positions: 0 Distance 1, 3 without gadgets 1, 6 spend coins 1, 7 stage 1, 8 Distance 2,
 	// 9 Distance 3, 36 spend coins 2, 38 stage 2, 39 stage 3.
 
-	/// <summary>The round's message on a game GUI, and the camera that plays the coin sound.</summary>
+	/// <summary>The game scene, whose game GUI shows an achievement's name, before a round is scored.</summary>
 	static GUIWrapper GameGui()
 	{
-		GameObject text = new GameObject("message");
-		text.AddComponent<GUIText>();
-		GUIWrapper message = text.AddComponent<GUIWrapper>();
-		GameObject gui = new GameObject("GUIGame");
-		text.transform.parent = gui.transform;
-		gui.AddComponent<GUIManager>();
-		gui.AddComponent<RoundManager>().achievementMessage = message;
-		GameObject camera = new GameObject("Camera");
-		camera.AddComponent<Camera>();
-		camera.AddComponent<AudioSource>();
-		camera.AddComponent<CameraScript>().coin = new AudioClip { name = "coin" };
+		TestEnv.Open(2);
 		ApplicationPrefs.initRoundData();
-		return message;
+		return TestEnv.Find<GUIWrapper>("AchievementMessage");
 	}
 
 	[Fact]
 	public void InFlightPassedTiersGiveWayToTheNextAndShowTheirName()
 	{
-		TestEnv.Fresh();
 		GUIWrapper message = GameGui();
 		ApplicationPrefs.RoundDistance = 250f;
 		AchievementManager.checkAchievements(ACHIEVEMENT_CHECK_SITE.INGAME);
@@ -39,14 +28,13 @@ public class AchievementTests
 		Assert.Equal(7, ApplicationPrefs.CurrentAchievements[7]);
 		Assert.True(message.Visible);
 		Assert.Equal("Far flyer 2", message.guiText.text);
-		Assert.Contains("sound: Camera coin", Engine.Log);
+		Assert.Contains("sound: Main Camera coin", Engine.Log);
 		Assert.Equal(3, AchievementManager.getAchievedButNoExchanged());
 	}
 
 	[Fact]
 	public void AtTheEndEachStagePassedUnlocksACowWithoutAMessage()
 	{
-		TestEnv.Fresh();
 		GUIWrapper message = GameGui();
 		message.Visible = false;
 		ApplicationPrefs.RoundDistance = CowData.calculateDistanceByStage(2);
