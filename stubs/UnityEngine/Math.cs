@@ -145,6 +145,15 @@ namespace UnityEngine
 		internal Vector3 extents { get { return size * 0.5f; } }
 		public Vector3 min { get { return center - extents; } }
 		public Vector3 max { get { return center + extents; } }
+		/// <summary>The box, axis-aligned in the world, around a turned box with these half sizes.</summary>
+		internal static Bounds Around(Vector3 center, Quaternion rotation, Vector3 half)
+		{
+			Vector3 e = Vector3.zero;
+			foreach (Vector3 a in new[] { rotation * Vector3.right * half.x, rotation * Vector3.up * half.y, rotation * Vector3.forward * half.z })
+				e = e + new Vector3(Math.Abs(a.x), Math.Abs(a.y), Math.Abs(a.z));
+			return new Bounds(center, e * 2f);
+		}
+
 		public void Encapsulate(Bounds b)
 		{
 			Vector3 lo = new Vector3(Math.Min(min.x, b.min.x), Math.Min(min.y, b.min.y), Math.Min(min.z, b.min.z));

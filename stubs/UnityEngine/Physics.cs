@@ -43,17 +43,7 @@ namespace UnityEngine
 		internal virtual Vector3 Center { get { return transform.position; } }
 		internal virtual Vector3 HalfSize { get { return Vector3.zero; } }
 
-		public Bounds bounds
-		{
-			get
-			{
-				Quaternion r = transform.rotation;
-				Vector3 h = HalfSize, e = Vector3.zero;
-				Vector3[] axes = { r * Vector3.right * h.x, r * Vector3.up * h.y, r * Vector3.forward * h.z };
-				foreach (Vector3 a in axes) e = e + new Vector3(Math.Abs(a.x), Math.Abs(a.y), Math.Abs(a.z));
-				return new Bounds(Center, e * 2f);
-			}
-		}
+		public Bounds bounds { get { return Bounds.Around(Center, transform.rotation, HalfSize); } }
 
 		/// <summary>Distance along the ray to the box, or -1 when it misses.</summary>
 		internal float Intersect(Ray ray)

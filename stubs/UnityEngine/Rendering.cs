@@ -33,14 +33,7 @@ namespace UnityEngine
 
 		public Bounds bounds
 		{
-			get
-			{
-				Vector3 h = Vector3.Scale(transform.lossyScale, meshSize) * 0.5f, e = Vector3.zero;
-				Quaternion r = transform.rotation;
-				foreach (Vector3 a in new[] { r * Vector3.right * h.x, r * Vector3.up * h.y, r * Vector3.forward * h.z })
-					e = e + new Vector3(Math.Abs(a.x), Math.Abs(a.y), Math.Abs(a.z));
-				return new Bounds(transform.position, e * 2f);
-			}
+			get { return Bounds.Around(transform.position, transform.rotation, Vector3.Scale(transform.lossyScale, meshSize) * 0.5f); }
 		}
 	}
 
