@@ -62,6 +62,7 @@ namespace UnityEngine
 				foreach (FieldInfo f in t.GetFields(Fields))
 					if (engine ? !f.IsDefined(typeof(NonSerializedAttribute)) : Serialized(f))
 						f.SetValue(dst, Copy(f.GetValue(src), map));
+			if (src is Behaviour) ((Behaviour)dst).enabled = ((Behaviour)src).enabled;
 		}
 
 		static bool Serialized(FieldInfo f)
