@@ -125,7 +125,7 @@ public class MenuTests
 	{
 		TestEnv.Open(0);
 		string screen = TestEnv.Do("tap Play", "wait 0.3", "show");
-		Assert.Matches("scene 1\\n  gui LoadingText \"Loading \\d+\\.\\d%\"", screen);
+		Assert.Matches("scene 1\\n  gui LoadingText \"Loading \\d+[.,]\\d%\"", screen);
 		TestEnv.Do("wait 1");
 		Assert.Equal(new[] { 9 }, Engine.OpenScenes);
 
