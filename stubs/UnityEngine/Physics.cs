@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+	public enum ForceMode { Force, Acceleration, Impulse }
 
 	public struct LayerMask
 	{
@@ -115,19 +115,16 @@ namespace UnityEngine
 			stillSteps = 0;
 			if (mode == ForceMode.Force) force += f;
 			else if (mode == ForceMode.Acceleration) force += f * mass;
-			else if (mode == ForceMode.Impulse) v += f / mass;
-			else v += f;
+			else v += f / mass;
 		}
 
 		public void AddTorque(Vector3 t) { AddTorque(t, ForceMode.Force); }
 		public void AddTorque(float x, float y, float z) { AddTorque(new Vector3(x, y, z), ForceMode.Force); }
+		/// <summary>The scripts turn bodies with forces only.</summary>
 		public void AddTorque(Vector3 t, ForceMode mode)
 		{
 			stillSteps = 0;
-			if (mode == ForceMode.Force) torque += t;
-			else if (mode == ForceMode.Acceleration) torque += t * Inertia;
-			else if (mode == ForceMode.Impulse) w += t / Inertia;
-			else w += t;
+			torque += t;
 		}
 
 		public bool IsSleeping() { return stillSteps >= 25; }
@@ -157,7 +154,8 @@ namespace UnityEngine
 			transform.position += v * dt;
 			w += torque / Inertia * dt;
 			w = w * (1f - 0.05f * dt);
-			Turn(w, dt);
+			float angle = w.magnitude * dt * 57.29578f;
+			if (angle > 1E-6f) transform.rotation = (Quaternion.AngleAxis(angle, w) * transform.rotation).Normalized();
 			force = torque = Vector3.zero;
 		}
 
@@ -169,13 +167,8 @@ namespace UnityEngine
 			return t;
 		}
 
-		void Turn(Vector3 omega, float dt)
-		{
-			float angle = omega.magnitude * dt * 57.29578f;
-			if (angle > 1E-6f) transform.rotation = (Quaternion.AngleAxis(angle, omega) * transform.rotation).Normalized();
-		}
-
-		internal void CountStill()
+		/// <summary>Holds a body to its plane, and counts how long it has stayed still.</summary>
+		internal void EndStep()
 		{
 			if (freezeZ && !isKinematic)
 			{
@@ -357,7 +350,7 @@ namespace UnityEngine
 					Notify(c.Value[0], "OnCollisionExit", new Collision { gameObject = c.Value[1].gameObject, collider = c.Value[1] });
 			contacts = nowContacts;
 			triggers = nowTriggers;
-			foreach (Rigidbody rb in bodies) rb.CountStill();
+			foreach (Rigidbody rb in bodies) rb.EndStep();
 		}
 
 		/// <summary>Moves the body out of a static box along the shallowest axis, stops its motion into it and applies friction.</summary>
