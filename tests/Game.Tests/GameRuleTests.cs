@@ -18,6 +18,17 @@ public class GameRuleTests
 		return CowScript.Instance.childs[0].rigidbody;
 	}
 
+	/// <summary>The game scene's cow, set free at a place with a velocity.</summary>
+	static Rigidbody FreeCow(Vector3 position, Vector3 velocity)
+	{
+		TestEnv.Open(2);
+		Rigidbody body = CowBody();
+		body.isKinematic = false;
+		body.transform.position = position;
+		body.velocity = velocity;
+		return body;
+	}
+
 	[Fact]
 	public void MotorPushesInProportionToTheShortfallAndNeverBrakes()
 	{
@@ -79,11 +90,7 @@ public class GameRuleTests
 	[Fact]
 	public void PredictCowPositionFollowsTheBallisticPathToAnX()
 	{
-		TestEnv.Open(2);
-		Rigidbody body = CowBody();
-		body.isKinematic = false;
-		body.transform.position = new Vector3(0f, 5f, 0f);
-		body.velocity = new Vector3(10f, 5f, 0f);
+		Rigidbody body = FreeCow(new Vector3(0f, 5f, 0f), new Vector3(10f, 5f, 0f));
 		Vector3 direction;
 		Vector3 at = StaticData.predictCowPosition(20f, out direction, true);
 		Assert.Equal(new Vector3(20f, 5f - 9.62f, 0f), at);
@@ -183,11 +190,7 @@ public class GameRuleTests
 	[Fact]
 	public void ABumperKicksTheCowUpAndForwardOnce()
 	{
-		TestEnv.Open(2);
-		Rigidbody body = CowBody();
-		body.isKinematic = false;
-		body.transform.position = new Vector3(50f, 10f, 0f);
-		body.velocity = new Vector3(5f, -4f, 0f);
+		Rigidbody body = FreeCow(new Vector3(50f, 10f, 0f), new Vector3(5f, -4f, 0f));
 		Transform prefab = TestEnv.Find<BumperLayerControllerScript>("BumperLayer").tileListPrefab[0];
 		Transform bumper = Object.Instantiate(prefab) as Transform;
 		bumper.position = body.position;
