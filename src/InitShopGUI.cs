@@ -2,6 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Holds one GUI per SHOP_GUI value and switches between them; opens on ShopData.shopGUI.
+/// The purchase GUI has no tab, so its tab bar keeps the last tab selected.
 /// </summary>
 public class InitShopGUI : MonoBehaviour
 {
@@ -21,8 +22,9 @@ public class InitShopGUI : MonoBehaviour
 	{
 		set
 		{
-			selectedTabGUI = value;
+			if (value != SHOP_GUI.purchase) selectedTabGUI = value;
 			GUIManager.setGUI(instance.guis[(int)value]);
+			ShopTabsScript.CurrentGUI = selectedTabGUI;
 		}
 	}
 	

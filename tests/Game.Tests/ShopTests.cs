@@ -18,21 +18,24 @@ public class ShopTests
 	{
 		OpenShop(0, 120, SHOP_GUI.achievements);
 		string screen = TestEnv.Do("show");
-		Assert.Equal(SHOP_GUI.achievements, InitShopGUI.SelectedTabGUI);
 		Assert.Equal("Shopachievements(Clone)", GUIManager.Instance.gameObject.name);
+		Assert.Contains("gui AchievementsTab [achievementstab_current] (x:742 y:683 w:200 h:70)\n", screen);
+		Assert.Contains("gui GadgetsTabText \"Gadgets\"", screen);
 		Assert.Contains("gui Coins \"120\"", screen);
 		Assert.DoesNotContain("LaunchButton", screen);
 
 		screen = TestEnv.Do("tap StageTab", "show");
 		Assert.Equal("Shopstage(Clone)", GUIManager.Instance.gameObject.name);
 		Assert.Contains("gui StageTab [stagetab_current] (x:302 y:683 w:200 h:70)\n", screen);
+		Assert.Contains("gui AchievementsTab [achievementstab] (x:742 y:683 w:200 h:70) touchable", screen);
 		Assert.Contains("gui StageTabText \"Stage\"", screen);
 		Assert.Contains("gui LaunchButton [upgrade_launch]", screen);
 		Assert.Contains("gui Coins \"120\"", screen);
 
-		TestEnv.Do("tap GadgetsTab");
-		Assert.Equal(SHOP_GUI.gadgets, InitShopGUI.SelectedTabGUI);
-		Assert.DoesNotContain("LaunchButton", TestEnv.Do("show"));
+		screen = TestEnv.Do("tap GadgetsTab", "show");
+		Assert.Contains("gui GadgetsTab [gadgetstab_current] (x:82 y:683 w:200 h:70)\n", screen);
+		Assert.Contains("gui CowsTabText \"Cows\"", screen);
+		Assert.DoesNotContain("LaunchButton", screen);
 	}
 
 	[Fact]
@@ -98,7 +101,9 @@ public class ShopTests
 	{
 		OpenShop(5, 40);
 		string screen = TestEnv.Do("tap StageTab", "tap ActionButton", "show");
-		Assert.Equal(SHOP_GUI.purchase, InitShopGUI.SelectedTabGUI);
+		Assert.Equal("Shoppurchase(Clone)", GUIManager.Instance.gameObject.name);
+		Assert.Contains("gui StageTab [stagetab_current] (x:302 y:683 w:200 h:70)\n", screen);
+		Assert.Contains("gui StageTabText \"Stage\"", screen);
 		Assert.Equal(0, ApplicationPrefs.LaunchUpgrade);
 		Assert.Equal(40, ApplicationPrefs.Money);
 		Assert.DoesNotContain("sound: BuySound", screen);
