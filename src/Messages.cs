@@ -422,12 +422,7 @@ public static class Messages
 {
 	public static string localize(MESSAGE msg)
 	{
-		string[] text;
-		if(!texts.TryGetValue(msg, out text))
-		{
-			return msg.ToString();
-		}
-		return text[(Localize.language == LANGUAGE.Spanish) ? 1 : 0];
+		return texts[msg][(Localize.language == LANGUAGE.Spanish) ? 1 : 0];
 	}
 	
 	private static readonly Dictionary<MESSAGE, string[]> texts = new Dictionary<MESSAGE, string[]>

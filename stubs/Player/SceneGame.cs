@@ -1,5 +1,5 @@
 // Stand-in for the Unity player: scene 2, the game. The cow stands at the origin, around screen point
-// (512, 250) once the camera has moved in; the floor's top is y = 0; zone tiles scroll behind, bumpers
+// (512, 201) once the camera has moved in; the floor's top is y = 0; zone tiles scroll behind, bumpers
 // on the cow's plane. The gadget buttons are named after their ItemCategory.
 using UnityEngine;
 

@@ -15,9 +15,9 @@ public class AchievementTests
 	}
 
 	[Fact]
-	public void InFlightPassedTiersGiveWayToTheNextAndShowTheirName()
+	public void InFlightPassedTiersGiveWayToTheNext()
 	{
-		GUIWrapper message = GameGui();
+		GameGui();
 		ApplicationPrefs.RoundDistance = 250f;
 		AchievementManager.checkAchievements(ACHIEVEMENT_CHECK_SITE.INGAME);
 		Assert.Equal(ACHIEVEMENT_STATUS.achieved, ApplicationPrefs.getAchievementValue(0));
@@ -26,9 +26,6 @@ public class AchievementTests
 		Assert.Equal(9, ApplicationPrefs.CurrentAchievements[0]);
 		Assert.Equal(26, ApplicationPrefs.CurrentAchievements[3]);
 		Assert.Equal(7, ApplicationPrefs.CurrentAchievements[7]);
-		Assert.True(message.Visible);
-		Assert.Equal("Far flyer 2", message.guiText.text);
-		Assert.Contains("sound: Main Camera coin", Engine.Log);
 		Assert.Equal(3, AchievementManager.getAchievedButNoExchanged());
 	}
 

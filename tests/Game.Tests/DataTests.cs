@@ -11,7 +11,7 @@ public class DataTests
 		{
 			Localize.language = language;
 			foreach (MESSAGE m in Enum.GetValues(typeof(MESSAGE)))
-				Assert.False(string.IsNullOrWhiteSpace(Messages.localize(m)) || Messages.localize(m) == m.ToString(), m + " " + language);
+				Assert.False(string.IsNullOrWhiteSpace(Messages.localize(m)), m + " " + language);
 		}
 		Localize.language = LANGUAGE.Spanish;
 		Assert.Equal("Sí", Messages.localize(MESSAGE.YES));

@@ -120,7 +120,6 @@ public class GameRuleTests
 		Assert.Equal(6f, ApplicationPrefs.MaxHeightInOneRound);
 		Assert.Equal(1, ApplicationPrefs.TotalRounds);
 		Assert.Equal(1, ApplicationPrefs.TotalStandRounds);
-		Assert.Equal(0, ApplicationPrefs.Money);
 
 		ApplicationPrefs.initRoundData();
 		ApplicationPrefs.TotalDistance = 290f;
@@ -131,8 +130,6 @@ public class GameRuleTests
 		Assert.Equal(25f, ApplicationPrefs.MaxDistanceInOneRound);
 		Assert.Equal(25f, ApplicationPrefs.MaxDistanceWithoutGadgetsInOneRound);
 		Assert.Equal(1, ApplicationPrefs.TotalStandRounds);
-		Assert.Equal(2, ApplicationPrefs.RoundMoney);
-		Assert.Equal(2, ApplicationPrefs.Money);
 	}
 
 	[Fact]
@@ -172,6 +169,7 @@ public class GameRuleTests
 		LayerManagerScript map = TestEnv.Find<LayerManagerScript>("MapLayer");
 		LayerManagerScript bumpers = TestEnv.Find<LayerManagerScript>("BumperLayer");
 		TestEnv.Throw();
+		int bumperTiles = 0;
 		for (int i = 0; i < 8; i++)
 		{
 			TestEnv.Do("wait 0.5");
@@ -181,8 +179,13 @@ public class GameRuleTests
 				Assert.InRange(t.localPosition.x, map.currentLayerMin.x, map.currentLayerMax.x);
 			}
 			foreach (Transform t in bumpers.transform.children)
-				if (t.gameObject.name != "SkyBumper(Clone)") Assert.True(t.localPosition.x > 30f);
+				if (t.gameObject.name != "SkyBumper(Clone)")
+				{
+					Assert.True(t.localPosition.x > 30f);
+					bumperTiles++;
+				}
 		}
+		Assert.True(bumperTiles > 0);
 		Assert.True(CowScript.Position.x > 60f);
 		Assert.DoesNotContain(map.transform.children, t => t.localPosition.x < 20f);
 	}

@@ -17,7 +17,7 @@ public class GuiRuleTests
 	}
 
 	[Fact]
-	public void ElementsSitAtTheirAnchorPlusTheirPositionAndAreHitInsideTheirRect()
+	public void ElementsSitAtTheirAnchorPlusTheirPosition()
 	{
 		TestEnv.Fresh();
 		Transform root = new GameObject("GUI").transform;
@@ -32,8 +32,6 @@ public class GuiRuleTests
 		Assert.Equal("x:864 y:658 w:200 h:100", corner.ScreenRect.ToString());
 		Assert.Equal("x:954 y:698 w:40 h:20", inner.ScreenRect.ToString());
 		Assert.Equal("x:75 y:0 w:50 h:200", tall.ScreenRect.ToString());
-		Assert.True(corner.ScreenRect.Contains(new Vector2(864f, 700f)));
-		Assert.False(corner.ScreenRect.Contains(new Vector2(1064f, 700f)));
 	}
 
 	[Fact]

@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -9,13 +8,11 @@ public class MenuTests
 	[Fact]
 	public void FirstStartMakesTheDefaultProfileAndALaterStartLoadsIt()
 	{
-		string file = TestEnv.Fresh();
-		TestEnv.Open(0, true);
+		TestEnv.Open(0);
 		string screen = TestEnv.Do("show");
 		Assert.Contains("gui PlayText \"Play\"", screen);
 		Assert.Contains("gui Credits \"Credits\"", screen);
 		Assert.Contains("[music_on]", screen);
-		Assert.Contains("pn\tDefault", File.ReadAllText(file));
 
 		TestEnv.Do("tap Music");
 		TestEnv.Open(0, true);
@@ -91,12 +88,15 @@ public class MenuTests
 		TestEnv.Do("wait 0.5");
 		Assert.NotEqual(before.z, bell.transform.rotation.z);
 
-		TestEnv.Do("tap Sound", "wait 3", "show");
+		ApplicationPrefs.Sound = false;
+		TestEnv.Open(0, true);
+		bell = TestEnv.Find<Rigidbody>("Bell");
 		Assert.DoesNotContain("sound:", TestEnv.Do("tap 300 300", "tap 750 450", "show"));
+		Assert.Equal(0f, bell.angularVelocity.z);
 
 		Rigidbody cow = TestEnv.Find<Rigidbody>("Cow");
-		TestEnv.Do("tilt 0.5 0.5", "wait 1");
-		Assert.Equal(new Vector3(0.5f, 0.5f, 0f) * 90.81f, Physics.gravity);
+		TestEnv.Do("tilt 0.2 0.6", "wait 1");
+		Assert.Equal(new Vector3(0.6f, 0.2f, 0f) * 90.81f, Physics.gravity);
 		Assert.True(Math.Abs(cow.transform.rotation.z) > 0.05f);
 	}
 
@@ -157,7 +157,7 @@ public class MenuTests
 		string dll = typeof(Program).Assembly.Location;
 		ProcessStartInfo p = new ProcessStartInfo("dotnet", "\"" + dll + "\"") { RedirectStandardInput = true, RedirectStandardOutput = true };
 		p.Environment["LANG"] = p.Environment["LC_ALL"] = "es_ES.UTF-8";
-		p.Environment["PLAYERPREFS_FILE"] = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"), "prefs");
+		p.Environment["PLAYERPREFS_FILE"] = TestEnv.Fresh();
 		using (Process player = Process.Start(p))
 		{
 			player.StandardInput.Write("key Escape\nshow\nquit\n");

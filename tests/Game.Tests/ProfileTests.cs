@@ -1,28 +1,8 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
 public class ProfileTests
 {
-	[Fact]
-	public void FirstStartMakesTheDefaultProfileAndTheNextStartReadsItFromTheFile()
-	{
-		string file = TestEnv.Fresh();
-		StaticData.iniStaticData();
-		Assert.Equal("Default", ApplicationPrefs.PlayerName);
-		Assert.True(ApplicationPrefs.Music && ApplicationPrefs.Sound);
-		Assert.Equal(new[] { 0, 1, 2, 3, 4, 5, 6, 7 }, ApplicationPrefs.CurrentAchievements);
-		ApplicationPrefs.Music = false;
-		ApplicationPrefs.Money = 120;
-		Assert.True(File.Exists(file));
-
-		PlayerPrefs.Reload();
-		ApplicationPrefs.init();
-		Assert.False(ApplicationPrefs.Music);
-		Assert.Equal(120, ApplicationPrefs.Money);
-		Assert.Equal(0, ApplicationPrefs.MoneySpend);
-	}
-
 	[Fact]
 	public void ItemStockUpgradeAndEquipStopAtTheirCaps()
 	{

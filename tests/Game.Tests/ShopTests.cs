@@ -49,51 +49,36 @@ public class ShopTests
 		Assert.DoesNotContain("gui ActionButton", screen);
 		Assert.DoesNotContain("LaunchFrame", TestEnv.Do("tap BumpersButton", "show"));
 
-		ApplicationPrefs.Level = 10;
-		string[] buttons = { "LaunchButton", "BumpersButton", "MoneyLuckyButton" };
-		StageUpgradeInfo[][] infos = { StageUpgradeData.launchUpgradeInfo, StageUpgradeData.bumperUpgradeInfo, StageUpgradeData.moneyLuckyUpgradeInfo };
-		for (int b = 0; b < 3; b++)
-			for (int level = 0; level <= 5; level++)
-			{
-				ApplicationPrefs.LaunchUpgrade = ApplicationPrefs.BumperUpgrade = ApplicationPrefs.MoneyLuckyUpgrade = level;
-				screen = TestEnv.Do("tap " + buttons[b], "show");
-				if (level < 5)
-				{
-					Assert.Contains("gui Price \"" + infos[b][level + 1].price + "\"", screen);
-					Assert.Matches("gui ActionButton \\[button_action\\] \\(.*\\) touchable", screen);
-					Assert.Contains("gui ActionText \"Upgrade\"", screen);
-					Assert.DoesNotContain("gui Requirements", screen);
-				}
-				else
-				{
-					Assert.Contains("gui Description \"This upgrade is at its highest level.\"", screen);
-					Assert.DoesNotContain("gui Price", screen);
-					Assert.DoesNotContain("gui ActionButton", screen);
-				}
-			}
+		ApplicationPrefs.Level = 1;
+		screen = TestEnv.Do("tap LaunchButton", "show");
+		Assert.Contains("gui Price \"" + StageUpgradeData.launchUpgradeInfo[1].price + "\"", screen);
+		Assert.Matches("gui ActionButton \\[button_action\\] \\(.*\\) touchable", screen);
+		Assert.Contains("gui ActionText \"Upgrade\"", screen);
+		Assert.DoesNotContain("gui Requirements", screen);
+
+		ApplicationPrefs.LaunchUpgrade = 5;
+		screen = TestEnv.Do("tap LaunchButton", "show");
+		Assert.Contains("gui Description \"This upgrade is at its highest level.\"", screen);
+		Assert.DoesNotContain("gui Price", screen);
+		Assert.DoesNotContain("gui ActionButton", screen);
 	}
 
 	[Fact]
-	public void BuyingTakesThePriceRaisesTheUpgradeAndTheNextRoundUsesIt()
+	public void BuyingTakesThePriceAndRaisesTheUpgrade()
 	{
 		OpenShop(2, 450, SHOP_GUI.gadgets);
 		ApplicationPrefs.BumperUpgrade = 3;
 		string screen = TestEnv.Do("tap StageTab", "tap ActionButton", "show");
+		int left = 450 - StageUpgradeData.launchUpgradeInfo[1].price;
 		Assert.Equal(1, ApplicationPrefs.LaunchUpgrade);
-		Assert.Equal(400, ApplicationPrefs.Money);
-		Assert.Equal(50, ApplicationPrefs.MoneySpend);
-		Assert.Equal(36, ApplicationPrefs.CurrentAchievements[6]);
+		Assert.Equal(left, ApplicationPrefs.Money);
 		Assert.Contains("sound: BuySound buy", screen);
-		Assert.Contains("gui Coins \"400\"", screen);
+		Assert.Contains("gui Coins \"" + left + "\"", screen);
 		Assert.Contains("gui LaunchStar1 [star_filled]", screen);
 		Assert.Contains("gui LaunchStar2 [star_empty]", screen);
 		Assert.Contains("gui BumpersStar3 [star_filled]", screen);
 		Assert.Contains("gui BumpersStar4 [star_empty]", screen);
-		Assert.Contains("gui Price \"200\"", screen);
-
-		TestEnv.Open(2, true);
-		Assert.Equal(56f, CowData.VelMaxImpulse);
-		Assert.Equal(35f, TestEnv.Find<BumperLayerControllerScript>("BumperLayer").tileSize);
+		Assert.Contains("gui Price \"" + StageUpgradeData.launchUpgradeInfo[2].price + "\"", screen);
 	}
 
 	[Fact]

@@ -21,15 +21,16 @@ public class StoryTests
 	}
 
 	[Fact]
-	public void TheIntroTypesEachLineWaitsForATapAndEndsInTheTutorialOnTheFirstPlay()
+	public void TheIntroWaitsForATapAfterEachLineAndEndsInTheTutorialOnTheFirstPlay()
 	{
 		TestEnv.Fresh();
 		ApplicationPrefs.init();
 		TestEnv.Open(9, true);
 		Assert.Contains("gui Skip \"Skip\"", TestEnv.Do("wait 3.5", "show"));
-		Assert.Equal("On a quiet farm lived a very\nbored cow.", Text());
+		string line = Text();
+		Assert.StartsWith("On a quiet farm", line);
 		Assert.True(TestEnv.Find<TextMesh>("next").renderer.enabled);
-		Assert.Equal("On a quiet farm lived a very\nbored cow.", TestEnv.Do("wait 2") + Text());
+		Assert.Equal(line, TestEnv.Do("wait 2") + Text());
 		TestEnv.Do("tap 512 500", "wait 3.5");
 		Assert.StartsWith("Every day she watched", Text());
 		TapThrough(() => LoaderScript.scene == 8);

@@ -1,16 +1,32 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
+using Xunit.Sdk;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
+[assembly: TestEnv.RemoveFolder]
 
 /// <summary>Each test starts on an empty engine with a new profile file, in English and metres.</summary>
 static class TestEnv
 {
+	static string folder;
+
+	/// <summary>Removes the test's profile folder when the test ends.</summary>
+	[AttributeUsage(AttributeTargets.Assembly)]
+	public class RemoveFolder : BeforeAfterTestAttribute
+	{
+		public override void After(MethodInfo test)
+		{
+			if (folder != null && Directory.Exists(folder)) Directory.Delete(folder, true);
+		}
+	}
+
 	public static string Fresh()
 	{
-		string path = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"), "playerprefs");
+		folder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+		string path = Path.Combine(folder, "playerprefs");
 		Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", path);
 		Engine.Reset();
 		UnityEngine.Random.generator = new System.Random(7);
