@@ -16,7 +16,7 @@ namespace UnityEngine
 
 	public class AnimationCurve
 	{
-		public Keyframe[] keys;
+		internal Keyframe[] keys;
 
 		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
 
@@ -29,7 +29,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Hermite between keys; an infinite tangent holds the earlier key's value.</summary>
-		public float Evaluate(float time)
+		internal float Evaluate(float time)
 		{
 			if (keys.Length == 0) return 0f;
 			if (time <= keys[0].time) return keys[0].value;
@@ -72,7 +72,7 @@ namespace UnityEngine
 
 		public void AddEvent(AnimationEvent evt) { events.Add(evt); }
 
-		public float length
+		internal float length
 		{
 			get
 			{

@@ -7,7 +7,7 @@ namespace UnityEngine
 	public class AudioClip : Object
 	{
 		internal float seconds = 1f;
-		public float length { get { return seconds; } }
+		internal float length { get { return seconds; } }
 	}
 
 	public class AudioSource : Behaviour
@@ -20,7 +20,6 @@ namespace UnityEngine
 		public bool isPlaying { get { return clip != null && startedAt >= 0f && Time.time - startedAt < clip.length / Math.Abs(pitch); } }
 
 		public void Play() { startedAt = Time.time; Sound(clip); }
-		public void Stop() { startedAt = -1f; }
 		public void PlayOneShot(AudioClip oneShot, float volumeScale) { Sound(oneShot); }
 
 		void Sound(AudioClip c)

@@ -61,7 +61,7 @@ namespace UnityEngine
 		internal void Attach(Component c) { c.gameObject = this; components.Add(c); }
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-		public Component AddComponent(Type type)
+		internal Component AddComponent(Type type)
 		{
 			Component c = (Component)Activator.CreateInstance(type, true);
 			Attach(c);
@@ -81,7 +81,7 @@ namespace UnityEngine
 			return null;
 		}
 
-		public T[] GetComponentsInChildren<T>() where T : class
+		internal T[] GetComponentsInChildren<T>() where T : class
 		{
 			List<T> found = new List<T>();
 			Collect(t, found);
@@ -103,7 +103,6 @@ namespace UnityEngine
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 	}
 
 	public class Component : Object
@@ -115,8 +114,6 @@ namespace UnityEngine
 		public override string name { get { return go.name; } set { go.name = value; } }
 
 		public T GetComponent<T>() where T : class { return go.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return go.GetComponent(type); }
-		public Component GetComponent(string type) { return go.GetComponent(type); }
 		public T[] GetComponentsInChildren<T>() where T : class { return go.GetComponentsInChildren<T>(); }
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
@@ -147,7 +144,7 @@ namespace UnityEngine
 		internal IEnumerator routine;
 	}
 
-	public enum Space { World, Self }
+	public enum Space { Self }
 
 	public class Transform : Component
 	{
@@ -229,7 +226,6 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		public Type type;
-		public RequireComponent(Type type) { this.type = type; }
+		public RequireComponent(Type type) { }
 	}
 }

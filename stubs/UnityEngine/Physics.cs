@@ -31,19 +31,19 @@ namespace UnityEngine
 
 	public class Collider : Component
 	{
-		public bool enabled = true;
+		internal bool enabled = true;
 		public bool isTrigger;
 		public PhysicMaterial material;
 
 		internal Rigidbody attachedRigidbody
 		{
-			get { for (Transform t = transform; t != null; t = t.parent) { Rigidbody rb = t.gameObject.rigidbody; if (rb != null) return rb; } return null; }
+			get { for (Transform t = transform; t != null; t = t.parent) { Rigidbody rb = t.gameObject.GetComponent<Rigidbody>(); if (rb != null) return rb; } return null; }
 		}
 
 		internal virtual Vector3 Center { get { return transform.position; } }
 		internal virtual Vector3 HalfSize { get { return Vector3.zero; } }
 
-		public Bounds bounds { get { return Bounds.Around(Center, transform.rotation, HalfSize); } }
+		internal Bounds bounds { get { return Bounds.Around(Center, transform.rotation, HalfSize); } }
 
 		/// <summary>Distance along the ray to the box, or -1 when it misses.</summary>
 		internal float Intersect(Ray ray)
@@ -66,7 +66,7 @@ namespace UnityEngine
 
 	public class BoxCollider : Collider
 	{
-		public Vector3 center;
+		internal Vector3 center;
 		public Vector3 size = Vector3.one;
 		internal override Vector3 Center { get { return transform.TransformPoint(center); } }
 		internal override Vector3 HalfSize
@@ -78,7 +78,6 @@ namespace UnityEngine
 	public class Collision
 	{
 		public GameObject gameObject;
-		public Collider collider;
 		public Vector3 relativeVelocity;
 	}
 
@@ -86,7 +85,7 @@ namespace UnityEngine
 	{
 		public Vector3 point;
 		public float distance;
-		public Collider collider;
+		internal Collider collider;
 		public Transform transform { get { return collider.transform; } }
 		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 	}
@@ -340,14 +339,14 @@ namespace UnityEngine
 					nowContacts[key] = new Collider[] { a, b };
 					if (!contacts.ContainsKey(key))
 					{
-						Notify(a, "OnCollisionEnter", new Collision { gameObject = b.gameObject, collider = b, relativeVelocity = rel });
-						Notify(b, "OnCollisionEnter", new Collision { gameObject = a.gameObject, collider = a, relativeVelocity = -rel });
+						Notify(a, "OnCollisionEnter", new Collision { gameObject = b.gameObject, relativeVelocity = rel });
+						Notify(b, "OnCollisionEnter", new Collision { gameObject = a.gameObject, relativeVelocity = -rel });
 					}
 				}
 			}
 			foreach (KeyValuePair<long, Collider[]> c in contacts)
 				if (!nowContacts.ContainsKey(c.Key) && !Object.Dead(c.Value[0]))
-					Notify(c.Value[0], "OnCollisionExit", new Collision { gameObject = c.Value[1].gameObject, collider = c.Value[1] });
+					Notify(c.Value[0], "OnCollisionExit", new Collision { gameObject = c.Value[1].gameObject });
 			contacts = nowContacts;
 			triggers = nowTriggers;
 			foreach (Rigidbody rb in bodies) rb.EndStep();

@@ -8,8 +8,8 @@ namespace UnityEngine
 	{
 		public Color color = Color.white;
 		internal Vector2 mainTextureOffset;
-		public Material() { }
-		public Material(Material source) { color = source.color; mainTextureOffset = source.mainTextureOffset; name = source.name; }
+		internal Material() { }
+		internal Material(Material source) { color = source.color; mainTextureOffset = source.mainTextureOffset; name = source.name; }
 	}
 
 	public class Renderer : Component
@@ -50,7 +50,7 @@ namespace UnityEngine
 		public void Stop() { playing = false; }
 	}
 
-	public enum TransparencySortMode { Default, Perspective, Orthographic }
+	public enum TransparencySortMode { Orthographic }
 
 	public class Camera : Behaviour
 	{
