@@ -122,7 +122,7 @@ public class GameRuleTests
 		Assert.Equal(1, ApplicationPrefs.TotalStandRounds);
 
 		ApplicationPrefs.initRoundData();
-		ApplicationPrefs.TotalDistance = 290f;
+		ApplicationPrefs.TotalDistance = CowData.calculateDistance(1) - 10f;
 		ApplicationPrefs.RoundDistance = 25f;
 		CowBody().transform.rotation = Quaternion.AngleAxis(45f, Vector3.forward);
 		Assert.True(ApplicationPrefs.updateStats());
@@ -198,8 +198,9 @@ public class GameRuleTests
 		Transform bumper = Object.Instantiate(prefab) as Transform;
 		bumper.position = body.position;
 		TestEnv.Do("wait 0.04");
-		Assert.Equal(12f, body.velocity.x, 1);
-		Assert.InRange(body.velocity.y, 9.5f, 10f);
+		Vector2 kick = StageUpgradeData.getBumperImpulse();
+		Assert.Equal(kick.x, body.velocity.x, 1);
+		Assert.InRange(body.velocity.y, kick.y - 0.5f, kick.y);
 
 		body.transform.position = new Vector3(50f, 30f, 0f);
 		TestEnv.Do("wait 0.04");
@@ -210,10 +211,10 @@ public class GameRuleTests
 
 		Transform second = Object.Instantiate(prefab) as Transform;
 		body.transform.position = second.position = new Vector3(90f, 10f, 0f);
-		body.velocity = new Vector3(20f, 15f, 0f);
+		body.velocity = new Vector3(kick.x + 8f, kick.y + 5f, 0f);
 		TestEnv.Do("wait 0.04");
-		Assert.Equal(20f, body.velocity.x, 1);
-		Assert.InRange(body.velocity.y, 14f, 15f);
+		Assert.Equal(kick.x + 8f, body.velocity.x, 1);
+		Assert.InRange(body.velocity.y, kick.y + 4f, kick.y + 5f);
 	}
 
 	[Fact]

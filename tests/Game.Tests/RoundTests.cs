@@ -88,7 +88,7 @@ public class RoundTests
 		Assert.Contains("gui RoundMoney \"+" + coins + "\"", screen);
 		Assert.Contains("gui TotalMoney \"" + coins + "\"", screen);
 		Assert.Contains("gui Level \"Level 0\"", screen);
-		Assert.Contains("gui TotalMeters \"" + distance.ToString("F0") + "/300\"", screen);
+		Assert.Contains("gui TotalMeters \"" + distance.ToString("F0") + "/" + CowData.calculateDistance(1) + "\"", screen);
 		Assert.Contains("gui FPS \"Time = ", screen);
 	}
 

@@ -84,15 +84,16 @@ public class ShopTests
 	[Fact]
 	public void TooFewCoinsOpensThePurchaseTabAndBuysNothing()
 	{
-		OpenShop(5, 40);
+		int coins = StageUpgradeData.launchUpgradeInfo[1].price - 1;
+		OpenShop(5, coins);
 		string screen = TestEnv.Do("tap StageTab", "tap ActionButton", "show");
 		Assert.Equal("Shoppurchase(Clone)", GUIManager.Instance.gameObject.name);
 		Assert.Contains("gui StageTab [stagetab_current] (x:302 y:683 w:200 h:70)\n", screen);
 		Assert.Contains("gui StageTabText \"Stage\"", screen);
 		Assert.Equal(0, ApplicationPrefs.LaunchUpgrade);
-		Assert.Equal(40, ApplicationPrefs.Money);
+		Assert.Equal(coins, ApplicationPrefs.Money);
 		Assert.DoesNotContain("sound: BuySound", screen);
 		Assert.DoesNotContain("LaunchButton", screen);
-		Assert.Contains("gui Coins \"40\"", screen);
+		Assert.Contains("gui Coins \"" + coins + "\"", screen);
 	}
 }
