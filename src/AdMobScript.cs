@@ -7,10 +7,11 @@ public static class AdMobScript
 
     public static void setupAdMob(int size, int anchor)
     {
-        // Release the previous Java object so repeated setup does not keep two plugin instances
-        // alive.
+        // Destroy and release the previous Java object so repeated setup does not keep two plugin
+        // instances, or two ad views, alive.
         if (adMobJavaObject != null)
         {
+            adMobJavaObject.Call("destroy");
             adMobJavaObject.Dispose();
             adMobJavaObject = null;
         }

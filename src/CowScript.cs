@@ -198,7 +198,7 @@ public class CowScript : MonoBehaviour {
 				if(inputDown){
 					RaycastHit hit;
 					Ray ray = Camera.main.ScreenPointToRay(inputPos);
-					if(Physics.Raycast(ray,out hit,cowLayer)){
+					if(Physics.Raycast(ray,out hit,Mathf.Infinity,cowLayer)){
 						if(hit.rigidbody!=null){
 							dragPoint.transform.position=hit.point;
 							hitDistance = hit.distance;

@@ -630,6 +630,13 @@ public class GUIManager : MonoBehaviour
 				}
 				this.touched = (this.dragged = false);
 			}
+			// A touch canceled by the system ends with no click.
+			if (touchPhase == TouchPhase.Canceled)
+			{
+				this.currentDragged = null;
+				this.touched = (this.dragged = false);
+				this.beginTouchElem = null;
+			}
 			// A click fires only with no drag and a release inside the element that was selected
 			// with a listener at Began. Every other eligible element is deselected.
 			if (touchPhase == TouchPhase.Ended)

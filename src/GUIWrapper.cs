@@ -346,7 +346,7 @@ public class GUIWrapper : MonoBehaviour
 			case ANCHOR.BOTTOM: textureOffset.x = pixelPos2Side.x*0.5f; textureOffset.y = 0;break;
 			case ANCHOR.TOPLEFT: textureOffset.x = 0;				textureOffset.y = pixelPos2Side.y*1.0f; break;
 			case ANCHOR.TOPRIGHT: textureOffset.x = pixelPos2Side.x*1.0f; 			textureOffset.y = pixelPos2Side.y*1.0f; break;
-			case ANCHOR.FREE: textureOffset.x = 0;				textureOffset.y = 0; break;
+			case ANCHOR.FREE: case ANCHOR.BOTTOMLEFT: textureOffset.x = 0;				textureOffset.y = 0; break;
 			case ANCHOR.BOTTOMRIGHT: textureOffset.x = pixelPos2Side.x*1.0f; 			textureOffset.y = pixelPos2Side.y*0.0f; break;
 			default: break;
 			}
@@ -400,8 +400,8 @@ public class GUIWrapper : MonoBehaviour
 		}
 		else
 		{
-			// Viewport y grows upward, so TOP uses the parent's full height. FREE and BOTTOM use
-			// its lower edge.
+			// Viewport y grows upward, so TOP uses the parent's full height. FREE, BOTTOM and
+			// BOTTOMLEFT use its lower edge.
 			switch(screenAnchor)
 			{
 			case ANCHOR.CENTER: 	off.x = 0.5f*parentSize.x; 		 			off.y = 0.5f*parentSize.y;		 break;
@@ -411,7 +411,7 @@ public class GUIWrapper : MonoBehaviour
 			case ANCHOR.BOTTOM: 	off.x = 0.5f*parentSize.x; 		 				off.y = 0*parentSize.y;		 break;
 			case ANCHOR.TOPLEFT: 	off.x = 0*parentSize.x; 		 				off.y = 1*parentSize.y; 	 break;
 			case ANCHOR.TOPRIGHT: 	off.x = 1*parentSize.x; 		 				off.y = 1*parentSize.y; 	 break;
-			case ANCHOR.FREE: 		off.x = 0*parentSize.x; 		 				off.y = 0*parentSize.y; 	 break;
+			case ANCHOR.FREE: case ANCHOR.BOTTOMLEFT: off.x = 0*parentSize.x; 		 				off.y = 0*parentSize.y; 	 break;
 			case ANCHOR.BOTTOMRIGHT: 	off.x = 1*parentSize.x; 		 				off.y = 0*parentSize.y; 	 break;
 			default: 				break;
 			}

@@ -341,12 +341,6 @@ public class MainMenuScript : MonoBehaviour
       r.AddTorque(Vector3.forward * vAng * -BODIESFRICTION);
     }
 
-    if (Input.GetKeyDown(KeyCode.Escape))
-    {
-      GUIManager.GUIDialog = true;
-      setExitText();
-    }
-
     // Touches on cows are only handled while sound is on. With sound off, tapping does nothing.
     if (ApplicationPrefs.Sound)
     {
@@ -390,6 +384,12 @@ public class MainMenuScript : MonoBehaviour
 
   void Update()
   {
+    if (Input.GetKeyDown(KeyCode.Escape))
+    {
+      GUIManager.GUIDialog = true;
+      setExitText();
+    }
+
     if (ApplicationPrefs.Sound)
     {
       float vAngDiff;

@@ -69,7 +69,7 @@ public class SpringScript : ItemJointScript
 		Debug.Log("elem:"+rigidbody+" SpringForce: "+springForce);
 
 		//	Play boing sound and animation
-		audio.clip = boings[(int) (Random.value * boings.Length)];
+		audio.clip = boings[Random.Range(0, boings.Length)];
 		animatedObject.animation.Play();
 		audio.Play();
 	}	

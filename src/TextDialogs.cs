@@ -59,7 +59,7 @@ public class TextDialogs : MonoBehaviour
 					text += "\n";
 					num = 0;
 				}
-				else if (j < array.Length)
+				else if (j < array.Length - 1)
 				{
 					text += " ";
 				}

@@ -42,7 +42,7 @@ public class TextTutorial : MonoBehaviour
 				if (currentPos > length) {
 					dialog += "\n";
 					currentPos = 0;
-				} else if (k < phrases.Length) {
+				} else if (k < phrases.Length - 1) {
 					dialog += " ";
 				}
 			}

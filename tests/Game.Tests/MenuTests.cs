@@ -142,10 +142,11 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void TheAdBannerShowsUnlessAdsAreDisabled()
+	public void TheAdBannerShowsUnlessAdsAreDisabledAndAMenuAgainReplacesIt()
 	{
 		TestEnv.Open(0);
 		Assert.Contains("ad banner: shown", TestEnv.Do("show"));
+		Assert.Contains("ad banner: removed\n  ad banner: shown", TestEnv.Do("tap Credits", "tap Back", "show"));
 		ApplicationPrefs.DisableAD = true;
 		TestEnv.Open(0, true);
 		Assert.DoesNotContain("ad banner", TestEnv.Do("show"));

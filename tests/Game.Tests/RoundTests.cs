@@ -41,6 +41,11 @@ public class RoundTests
 		Assert.Equal(COWSTAT.READY_TO_LAUNCH, CowScript.Stat);
 		Assert.Equal(start, CowScript.Position);
 
+		// A body off the cow's layer in front of the cow is not grabbed.
+		GameObject crate = new GameObject("Crate");
+		crate.transform.position = new Vector3(0f, 1.8f, -8f);
+		crate.AddComponent<BoxCollider>();
+		crate.AddComponent<Rigidbody>().isKinematic = true;
 		TestEnv.Do("drag 512 201 762 301 0.2");
 		Assert.Equal(COWSTAT.FLYING, CowScript.Stat);
 		Assert.InRange(ApplicationPrefs.RoundVelocity, 13f, 25f);

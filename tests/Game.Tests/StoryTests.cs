@@ -60,7 +60,7 @@ public class StoryTests
 		TestEnv.Open(8);
 		string screen = TestEnv.Do("wait 2.3", "show");
 		Assert.Contains("text Title: \"How to play\"", screen);
-		Assert.Contains("text Text: \"Touch the cow and hold it. \"", screen);
+		Assert.Contains("text Text: \"Touch the cow and hold it.\"", screen);
 		Transform hand = TestEnv.Find<Transform>("hand");
 		Assert.Equal(new Vector3(0.33f, -0.28f, -0.88f), hand.localPosition);
 		Assert.Equal(1f, TestEnv.Find<MeshRenderer>("hand01").material.color.a);
@@ -93,7 +93,7 @@ public class StoryTests
 		StatsScript stats = RoundThatUnlocks(COW_ID.VIKING_COW, COW_ID.SIMPLE_COW);
 		string screen = TestEnv.Do("wait 3.5", "show");
 		Assert.Equal(new[] { 2, 6 }, Engine.OpenScenes);
-		Assert.Contains("text Text: \"Who dares to fly over my bridge? \"", screen);
+		Assert.Contains("text Text: \"Who dares to fly over my bridge?\"", screen);
 		Assert.Contains("sound: Music story_music", screen);
 		Assert.DoesNotContain("gui Play [", screen);
 		Assert.NotNull(TestEnv.Find<CowDialog>("Dialog1"));
@@ -107,7 +107,7 @@ public class StoryTests
 		Assert.True(speaker.Find("icon_base/icon_admiration").gameObject.renderer.enabled);
 		Assert.False(speaker.Find("icon_base/icon_question").gameObject.renderer.enabled);
 		TapThrough(() => Engine.OpenScenes.Count == 3);
-		Assert.Contains("text Text: \"Ho! Who sails the sky without a ship? \"", TestEnv.Do("wait 4", "show"));
+		Assert.Contains("text Text: \"Ho! Who sails the sky without a ship?\"", TestEnv.Do("wait 4", "show"));
 		Assert.NotNull(TestEnv.Find<CowDialog>("Dialog2"));
 		TapThrough(() => !stats.initPause);
 		Assert.Equal(COW_ID.VIKING_COW, CowDialog.playCow);
