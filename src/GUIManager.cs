@@ -1,5 +1,3 @@
-using System;
-using System.Runtime.CompilerServices;
 using UnityEngine;
 
 /// <summary>
@@ -145,32 +143,28 @@ public class GUIManager : MonoBehaviour
 		this.dynamicGUIRoot = (UnityEngine.Object.Instantiate(guiPrefab)
 			    as Transform);
 		this.dynamicGUIElems = this.dynamicGUIRoot.GetComponentsInChildren<GUIWrapper>();
-		GUIWrapper[] array = this.dynamicGUIElems;
-		for (int i = 0; i < array.Length; i++)
+		foreach (GUIWrapper g in this.dynamicGUIElems)
 		{
-			GUIWrapper gUIWrapper = array[i];
-			GUITexture component = gUIWrapper.GetComponent<GUITexture>();
-			gUIWrapper.isGuiTexture = (component != null);
-			gUIWrapper.iniGUIContent();
-			gUIWrapper.invalidate(false);
+			GUITexture component = g.GetComponent<GUITexture>();
+			g.isGuiTexture = (component != null);
+			g.iniGUIContent();
+			g.invalidate(false);
 		}
-		GUIWrapper[] array2 = this.dynamicGUIElems;
-		for (int j = 0; j < array2.Length; j++)
+		foreach (GUIWrapper g in this.dynamicGUIElems)
 		{
-			GUIWrapper gUIWrapper2 = array2[j];
-			gUIWrapper2.updateScale();
-			gUIWrapper2.updatePosition();
+			g.updateScale();
+			g.updatePosition();
 		}
-		int num = this.dynamicGUIElems.Length;
-		for (int k = 0; k < num - 1; k++)
+		int count = this.dynamicGUIElems.Length;
+		for (int k = 0; k < count - 1; k++)
 		{
-			for (int l = k + 1; l < num; l++)
+			for (int l = k + 1; l < count; l++)
 			{
 				if (this.dynamicGUIElems[l].position.z > this.dynamicGUIElems[k].position.z)
 				{
-					GUIWrapper gUIWrapper3 = this.dynamicGUIElems[k];
+					GUIWrapper swap = this.dynamicGUIElems[k];
 					this.dynamicGUIElems[k] = this.dynamicGUIElems[l];
-					this.dynamicGUIElems[l] = gUIWrapper3;
+					this.dynamicGUIElems[l] = swap;
 				}
 			}
 		}
@@ -224,18 +218,16 @@ public class GUIManager : MonoBehaviour
 	/// </summary>
 	public static GUIWrapper[] getGroupElements(int groupID)
 	{
-		GUIWrapper[] array = new GUIWrapper[GUIManager.getGroupSize(groupID)];
-		int num = 0;
-		GUIWrapper[] array2 = GUIManager.instance.guiElems;
-		for (int i = 0; i < array2.Length; i++)
+		GUIWrapper[] elements = new GUIWrapper[GUIManager.getGroupSize(groupID)];
+		int count = 0;
+		foreach (GUIWrapper g in GUIManager.instance.guiElems)
 		{
-			GUIWrapper gUIWrapper = array2[i];
-			if (gUIWrapper.groupID == groupID)
+			if (g.groupID == groupID)
 			{
-				array[num++] = gUIWrapper;
+				elements[count++] = g;
 			}
 		}
-		return array;
+		return elements;
 	}
 	
 	/// <summary>
@@ -244,54 +236,44 @@ public class GUIManager : MonoBehaviour
 	/// </summary>
 	public static void setGroupSelectedElemID(int groupID, int elemID)
 	{
-		GUIWrapper[] array = GUIManager.instance.guiElems;
-		for (int i = 0; i < array.Length; i++)
+		foreach (GUIWrapper g in GUIManager.instance.guiElems)
 		{
-			GUIWrapper gUIWrapper = array[i];
-			if (gUIWrapper.groupID == groupID && gUIWrapper.elemID == elemID)
+			if (g.groupID == groupID && g.elemID == elemID)
 			{
-				GUIManager.SelectElement = gUIWrapper;
+				GUIManager.SelectElement = g;
 			}
 		}
 	}
 	
 	public static void setGroupEnable(int groupID, bool enabled)
 	{
-		GUIWrapper[] array = GUIManager.instance.guiElems;
-		for (int i = 0; i < array.Length; i++)
+		foreach (GUIWrapper g in GUIManager.instance.guiElems)
 		{
-			GUIWrapper gUIWrapper = array[i];
-			if (gUIWrapper.groupID == groupID)
+			if (g.groupID == groupID)
 			{
-				gUIWrapper.Visible = enabled;
+				g.Visible = enabled;
 			}
 		}
 	}
 	
 	public static void setGroupInvalidate(int groupID)
 	{
-		int num = 0;
-		GUIWrapper[] array = GUIManager.instance.guiElems;
-		for (int i = 0; i < array.Length; i++)
+		foreach (GUIWrapper g in GUIManager.instance.guiElems)
 		{
-			GUIWrapper gUIWrapper = array[i];
-			if (gUIWrapper.groupID == groupID)
+			if (g.groupID == groupID)
 			{
-				gUIWrapper.invalidate(false);
-				num++;
+				g.invalidate(false);
 			}
 		}
 	}
 	
 	public static void resetGroupSelection(int groupID)
 	{
-		GUIWrapper[] array = GUIManager.instance.guiElems;
-		for (int i = 0; i < array.Length; i++)
+		foreach (GUIWrapper g in GUIManager.instance.guiElems)
 		{
-			GUIWrapper gUIWrapper = array[i];
-			if (gUIWrapper.groupID == groupID && gUIWrapper.Selected)
+			if (g.groupID == groupID && g.Selected)
 			{
-				gUIWrapper.Selected = false;
+				g.Selected = false;
 			}
 		}
 	}
@@ -302,13 +284,11 @@ public class GUIManager : MonoBehaviour
 	public static void setHierarchyInvalidate(GUIWrapper elem)
 	{
 		elem.invalidate();
-		GUIWrapper[] array = GUIManager.instance.guiElems;
-		for (int i = 0; i < array.Length; i++)
+		foreach (GUIWrapper g in GUIManager.instance.guiElems)
 		{
-			GUIWrapper gUIWrapper = array[i];
-			if (gUIWrapper.parent == elem)
+			if (g.parent == elem)
 			{
-				GUIManager.setHierarchyInvalidate(gUIWrapper);
+				GUIManager.setHierarchyInvalidate(g);
 			}
 		}
 	}
@@ -316,13 +296,11 @@ public class GUIManager : MonoBehaviour
 	public static void setHierarchyVisible(GUIWrapper elem, bool value)
 	{
 		elem.Visible = value;
-		GUIWrapper[] array = GUIManager.instance.guiElems;
-		for (int i = 0; i < array.Length; i++)
+		foreach (GUIWrapper g in GUIManager.instance.guiElems)
 		{
-			GUIWrapper gUIWrapper = array[i];
-			if (gUIWrapper.parent == elem)
+			if (g.parent == elem)
 			{
-				GUIManager.setHierarchyVisible(gUIWrapper, value);
+				GUIManager.setHierarchyVisible(g, value);
 			}
 		}
 	}
@@ -332,33 +310,29 @@ public class GUIManager : MonoBehaviour
 	/// </summary>
 	public static int getHierarchySize(GUIWrapper elem)
 	{
-		int num = 0;
-		GUIWrapper[] array = GUIManager.instance.guiElems;
-		for (int i = 0; i < array.Length; i++)
+		int count = 0;
+		foreach (GUIWrapper g in GUIManager.instance.guiElems)
 		{
-			GUIWrapper gUIWrapper = array[i];
-			if (gUIWrapper == elem || gUIWrapper.parent == elem)
+			if (g == elem || g.parent == elem)
 			{
-				num++;
+				count++;
 			}
 		}
-		return num;
+		return count;
 	}
 
 	public static GUIWrapper[] getHierarchyElements(GUIWrapper elem)
 	{
-		GUIWrapper[] array = new GUIWrapper[GUIManager.getHierarchySize(elem)];
-		int num = 0;
-		GUIWrapper[] array2 = GUIManager.instance.guiElems;
-		for (int i = 0; i < array2.Length; i++)
+		GUIWrapper[] elements = new GUIWrapper[GUIManager.getHierarchySize(elem)];
+		int count = 0;
+		foreach (GUIWrapper g in GUIManager.instance.guiElems)
 		{
-			GUIWrapper gUIWrapper = array2[i];
-			if (gUIWrapper == elem || gUIWrapper.parent == elem)
+			if (g == elem || g.parent == elem)
 			{
-				array[num++] = gUIWrapper;
+				elements[count++] = g;
 			}
 		}
-		return array;
+		return elements;
 	}
 	
 	/// <summary>
@@ -369,26 +343,24 @@ public class GUIManager : MonoBehaviour
 	{
 		set
 		{
-			GUIWrapper[] array = GUIManager.instance.guiElems;
-			for (int i = 0; i < array.Length; i++)
+			foreach (GUIWrapper g in GUIManager.instance.guiElems)
 			{
-				GUIWrapper gUIWrapper = array[i];
-				if (!gUIWrapper.excludeDisable)
+				if (!g.excludeDisable)
 				{
 					if (GUIManager.instance.disableByColor)
 					{
 						if (value)
 						{
-							gUIWrapper.SetColor = gUIWrapper.color;
+							g.SetColor = g.color;
 						}
 						else
 						{
-							gUIWrapper.SetColor = GUIManager.instance.disableColor;
+							g.SetColor = GUIManager.instance.disableColor;
 						}
 					}
 					else
 					{
-						gUIWrapper.Visible = value;
+						g.Visible = value;
 					}
 				}
 			}
@@ -397,11 +369,9 @@ public class GUIManager : MonoBehaviour
 	
 	public static void invalidate()
 	{
-		GUIWrapper[] array = GUIManager.instance.guiElems;
-		for (int i = 0; i < array.Length; i++)
+		foreach (GUIWrapper g in GUIManager.instance.guiElems)
 		{
-			GUIWrapper gUIWrapper = array[i];
-			gUIWrapper.invalidate(false);
+			g.invalidate(false);
 		}
 	}
 
@@ -421,96 +391,88 @@ public class GUIManager : MonoBehaviour
 
 		this.guiElems = base.transform.GetComponentsInChildren<GUIWrapper>();
 		this.dGroups = base.transform.GetComponentsInChildren<DragGroup>();
-		int num = 0;
-		int num2 = 0;
-		GUIWrapper[] array = this.guiElems;
-		for (int i = 0; i < array.Length; i++)
+		int maxGroupID = 0;
+		int dialogCount = 0;
+		foreach (GUIWrapper g in this.guiElems)
 		{
-			GUIWrapper gUIWrapper = array[i];
-			if (gUIWrapper.groupID > num)
+			if (g.groupID > maxGroupID)
 			{
-				num = gUIWrapper.groupID;
+				maxGroupID = g.groupID;
 			}
 			// An element belongs to the dialog when any ancestor is the "Dialog" child. With no
 			// such child, none are flagged.
-			for(var tr = gUIWrapper.transform.parent; tr != null; tr = tr.parent){
+			for(var tr = g.transform.parent; tr != null; tr = tr.parent){
 				if(tr == this.dialogParent){
-					gUIWrapper.dialogElem = true;
-					num2++;
+					g.dialogElem = true;
+					dialogCount++;
 					break;
 				}
 			}
-			GUITexture component = gUIWrapper.GetComponent<GUITexture>();
-			gUIWrapper.isGuiTexture = (component != null);
-			gUIWrapper.iniGUIContent();
-			gUIWrapper.invalidate(false);
+			GUITexture component = g.GetComponent<GUITexture>();
+			g.isGuiTexture = (component != null);
+			g.iniGUIContent();
+			g.invalidate(false);
 		}
 		// Selections for group IDs that still exist are kept, and those above the new highest ID
 		// are dropped.
 		if (this.selectedGroupElem == null)
 		{
-			this.selectedGroupElem = new GUIWrapper[num];
+			this.selectedGroupElem = new GUIWrapper[maxGroupID];
 		}
 		else
 		{
-			GUIWrapper[] array2 = new GUIWrapper[num];
-			int num3;
-			if (num > this.selectedGroupElem.Length)
+			GUIWrapper[] selection = new GUIWrapper[maxGroupID];
+			int keptGroups;
+			if (maxGroupID > this.selectedGroupElem.Length)
 			{
-				num3 = this.selectedGroupElem.Length;
+				keptGroups = this.selectedGroupElem.Length;
 			}
 			else
 			{
-				num3 = num;
+				keptGroups = maxGroupID;
 			}
-			for (int i = 0; i < num3; i++)
+			for (int i = 0; i < keptGroups; i++)
 			{
-				array2[i] = this.selectedGroupElem[i];
+				selection[i] = this.selectedGroupElem[i];
 			}
-			this.selectedGroupElem = array2;
+			this.selectedGroupElem = selection;
 		}
-		this.guiElemsByGroup = new int[num];
-		this.dialogElems = new GUIWrapper[num2];
+		this.guiElemsByGroup = new int[maxGroupID];
+		this.dialogElems = new GUIWrapper[dialogCount];
 		int x = 0;
-		GUIWrapper[] array3 = this.guiElems;
-		for (int i = 0; i < array3.Length; i++)
+		foreach (GUIWrapper g in this.guiElems)
 		{
-			GUIWrapper gUIWrapper2 = array3[i];
-			if (gUIWrapper2.groupID > 0)
+			if (g.groupID > 0)
 			{
-				this.guiElemsByGroup[gUIWrapper2.groupID - 1]++;
+				this.guiElemsByGroup[g.groupID - 1]++;
 			}
-			if(gUIWrapper2.dialogElem){
-				this.dialogElems[x++] = gUIWrapper2;
+			if(g.dialogElem){
+				this.dialogElems[x++] = g;
 			}
 		}
-		GUIWrapper[] array4 = this.guiElems;
-		for (int i = 0; i < array4.Length; i++)
+		foreach (GUIWrapper g in this.guiElems)
 		{
-			GUIWrapper gUIWrapper3 = array4[i];
-			gUIWrapper3.updateScale();
-			gUIWrapper3.updatePosition();
+			g.updateScale();
+			g.updatePosition();
 		}
 		// Sorts by descending local z. Touch handling walks this order, so higher-z elements are
 		// checked first.
-		int num4 = this.guiElems.Length;
-		for (int i = 0; i < num4 - 1; i++)
+		int count = this.guiElems.Length;
+		for (int i = 0; i < count - 1; i++)
 		{
-			for (int j = i + 1; j < num4; j++)
+			for (int j = i + 1; j < count; j++)
 			{
 				if (this.guiElems[j].transform.localPosition.z > this.guiElems[i].transform.localPosition.z)
 				{
-					GUIWrapper gUIWrapper4 = this.guiElems[i];
+					GUIWrapper swap = this.guiElems[i];
 					this.guiElems[i] = this.guiElems[j];
-					this.guiElems[j] = gUIWrapper4;
+					this.guiElems[j] = swap;
 				}
 			}
 		}
 		// init reads group counts and element positions, so it must follow the steps above.
-		DragGroup[] array5 = this.dGroups;
-		for (int i = 0; i < array5.Length; i++)
+		foreach (DragGroup dragGroup in this.dGroups)
 		{
-			DragGroup dragGroup = array5[i];
 			dragGroup.init();
 		}
 		GUIDialog = false;
@@ -567,20 +529,20 @@ public class GUIManager : MonoBehaviour
 	{
 		// The first touch wins over the mouse. Without a press or release, the mouse counts as
 		// Stationary.
-		Vector2 zero = Vector2.zero;
+		Vector2 touchPosition = Vector2.zero;
 		TouchPhase touchPhase = TouchPhase.Canceled;
 		if (Input.touchCount > 0)
 		{
-			zero = Input.touches[0].position;
+			touchPosition = Input.touches[0].position;
 			touchPhase = Input.touches[0].phase;
 			if (touchPhase == TouchPhase.Ended)
 			{
-				zero += Input.touches[0].deltaPosition;
+				touchPosition += Input.touches[0].deltaPosition;
 			}
 		}
 		else
 		{
-			zero = Input.mousePosition;
+			touchPosition = Input.mousePosition;
 			if (Input.GetMouseButtonDown(0))
 			{
 				touchPhase = TouchPhase.Began;
@@ -596,10 +558,10 @@ public class GUIManager : MonoBehaviour
 		}
 		if (this.touched) 
 		{
-			Vector2 vector = zero - this.lastTouchPosition;
-			this.lastTouchPosition = zero;
-			Vector2 vector2 = zero - this.firstTouchPosition;
-			float magnitude = vector2.magnitude;
+			Vector2 frameMove = touchPosition - this.lastTouchPosition;
+			this.lastTouchPosition = touchPosition;
+			Vector2 totalMove = touchPosition - this.firstTouchPosition;
+			float magnitude = totalMove.magnitude;
 			// Dragging needs a drag group selected at Began and total travel over minDistToDrag,
 			// and it lasts until release.
 			if (this.currentDragged != null && magnitude > this.minDistToDrag)
@@ -608,15 +570,15 @@ public class GUIManager : MonoBehaviour
 			}
 			if (this.dragged)
 			{
-				this.currentDragged.scroll(vector.x, vector.y);
+				this.currentDragged.scroll(frameMove.x, frameMove.y);
 			}
 
 
 			// Uses the per-frame move, not the total. A jump over 60 pixels fires the gesture and
 			// ends the touch, so its release goes unhandled.
-			if(!this.bDialog && Mathf.Abs(vector.x) > GUIManager.minIncToGesture){
+			if(!this.bDialog && Mathf.Abs(frameMove.x) > GUIManager.minIncToGesture){
 
-				if(vector.x < 0.0f){
+				if(frameMove.x < 0.0f){
 					if(GUIManager.gestureListener != null){
 						GUIManager.gestureListener.onGestureLeft();
 					}
@@ -641,49 +603,45 @@ public class GUIManager : MonoBehaviour
 			// with a listener at Began. Every other eligible element is deselected.
 			if (touchPhase == TouchPhase.Ended)
 			{
-				bool flag = true;
-				GUIWrapper gUIWrapper = null;
-				GUIWrapper[] array = this.guiElems;
-				for (int i = 0; i < array.Length; i++)
+				bool noHit = true;
+				foreach (GUIWrapper g in this.guiElems)
 				{
-					GUIWrapper gUIWrapper2 = array[i];
-					if (gUIWrapper2.Visible){
+					if (g.Visible){
 						// While a dialog shows, only dialog elements respond, and otherwise only
 						// non-dialog ones do.
-						var dlg = bDialog ^ gUIWrapper2.dialogElem;
-						if (gUIWrapper2.touchable && !dlg)
+						var dlg = bDialog ^ g.dialogElem;
+						if (g.touchable && !dlg)
 						{
 							bool hit = false;
 							if (!this.dragged)
 							{
-								Rect screenRect = gUIWrapper2.ScreenRect;
-								if (screenRect.Contains(zero))
+								if (g.ScreenRect.Contains(touchPosition))
 								{
-									if (gUIWrapper2.listener != null)
+									if (g.listener != null)
 									{
-										if (gUIWrapper2 == this.beginTouchElem)
+										if (g == this.beginTouchElem)
 										{
-											gUIWrapper2.listener.onClickButton(gUIWrapper2);
+											g.listener.onClickButton(g);
 										}
-										gUIWrapper2.Selected = false;
+										g.Selected = false;
 									}
 									else
 									{
-										gUIWrapper2.Selected = false;
+										g.Selected = false;
 									}
-									flag = false;
+									noHit = false;
 									hit = true;
 								}
 							}
 							if (!hit)
 							{
-								gUIWrapper2.Selected = false;
+								g.Selected = false;
 							}
 						}
 					}
 					// Ends true only if no element was hit. With no elements it keeps its old
 					// value.
-					this.voidTouch = flag;
+					this.voidTouch = noHit;
 				}
 				this.currentDragged = null;
 				this.touched = (this.dragged = false);
@@ -692,7 +650,7 @@ public class GUIManager : MonoBehaviour
 		}
 		else if (touchPhase == TouchPhase.Began)
 		{
-			this.firstTouchPosition = (this.lastTouchPosition = zero);
+			this.firstTouchPosition = (this.lastTouchPosition = touchPosition);
 			this.currentDragged = null;
 			this.touched = true;
 			this.dragged = false;
@@ -701,26 +659,23 @@ public class GUIManager : MonoBehaviour
 			// button.
 			if (this.blockButton == null)
 			{
-				GUIWrapper[] array2 = this.guiElems;
-				for (int i = 0; i < array2.Length; i++)
+				foreach (GUIWrapper g in this.guiElems)
 				{
-					GUIWrapper gUIWrapper3 = array2[i];
-					if (gUIWrapper3.Visible)
+					if (g.Visible)
 					{
-						var dlg = bDialog ^ gUIWrapper3.dialogElem;
-						if (!dlg && gUIWrapper3.touchable)
+						var dlg = bDialog ^ g.dialogElem;
+						if (!dlg && g.touchable)
 						{
-							Rect screenRect2 = gUIWrapper3.ScreenRect;
-							if (screenRect2.Contains(zero))
+							if (g.ScreenRect.Contains(touchPosition))
 							{
-								if (!gUIWrapper3.Selected)
+								if (!g.Selected)
 								{
-									gUIWrapper3.Selected = true;
+									g.Selected = true;
 								}
 							}
-							else if (gUIWrapper3.Selected)
+							else if (g.Selected)
 							{
-								gUIWrapper3.Selected = false;
+								g.Selected = false;
 							}
 						}
 					}
@@ -728,17 +683,15 @@ public class GUIManager : MonoBehaviour
 			}
 			else
 			{
-				GUIWrapper[] array3 = this.guiElems;
-				for (int i = 0; i < array3.Length; i++)
+				foreach (GUIWrapper g in this.guiElems)
 				{
-					GUIWrapper gUIWrapper4 = array3[i];
-					gUIWrapper4.Selected = false;
+					g.Selected = false;
 				}
 				if (this.blockButton.Visible){
 					var dlg = bDialog ^ this.blockButton.dialogElem;
 					if (!dlg && this.blockButton.touchable)
 					{
-						if (this.blockButton.ScreenRect.Contains(zero))
+						if (this.blockButton.ScreenRect.Contains(touchPosition))
 						{
 							if (!this.blockButton.Selected)
 							{
@@ -756,21 +709,17 @@ public class GUIManager : MonoBehaviour
 			// order.
 			if (this.beginTouchElem == null)
 			{
-				GUIWrapper[] array4 = this.guiElems;
-				for (int i = 0; i < array4.Length; i++)
+				foreach (GUIWrapper g in this.guiElems)
 				{
-					GUIWrapper gUIWrapper5 = array4[i];
-					if (gUIWrapper5.Visible && gUIWrapper5.Selected && gUIWrapper5.listener != null)
+					if (g.Visible && g.Selected && g.listener != null)
 					{
-						this.beginTouchElem = gUIWrapper5;
+						this.beginTouchElem = g;
 						break;
 					}
 				}
 			}
-			DragGroup[] array5 = this.dGroups;
-			for (int i = 0; i < array5.Length; i++)
+			foreach (DragGroup dragGroup in this.dGroups)
 			{
-				DragGroup dragGroup = array5[i];
 				if (dragGroup.guiWrapper.Selected)
 				{
 					this.currentDragged = dragGroup;
@@ -778,15 +727,13 @@ public class GUIManager : MonoBehaviour
 				}
 			}
 		}
-		// lastResolution starts at zero, so this also runs on the first frame.
+		// lastResolution starts at touchPosition, so this also runs on the first frame.
 		if (Screen.width != this.lastResolution.width || Screen.height != this.lastResolution.height)
 		{
 			GUIManager.invalidate();
-			DragGroup[] array6 = this.dGroups;
-			for (int i = 0; i < array6.Length; i++)
+			foreach (DragGroup dragGroup in this.dGroups)
 			{
-				DragGroup dragGroup2 = array6[i];
-				dragGroup2.resize();
+				dragGroup.resize();
 			}
 			this.lastResolution.width = Screen.width;
 			this.lastResolution.height = Screen.height;
