@@ -52,45 +52,43 @@ public class CreditsCows : MonoBehaviour
 
 	private void Start()
 	{
-		float num = 0f;
-		float num2 = 0f;
-		float num3 = 0f;
-		string text = string.Empty;
+		float flightTime = 0f;
+		float startY = 0f;
+		float endY = 0f;
+		string target = string.Empty;
 		for (int i = 0; i < CreditsCows.cows; i++)
 		{
 			// Cows with an index above UnblockedCow animate the child whose name has "s" appended,
 			// e.g. "credits_cow05s".
-			text = CreditsCows.targets[i] + (((int)ApplicationPrefs.UnblockedCow >= i) ? string.Empty : "s");
+			target = CreditsCows.targets[i] + (((int)ApplicationPrefs.UnblockedCow >= i) ? string.Empty : "s");
 			// The flight lasts 2 to 5 seconds. The start and end heights are each drawn from -5 to
 			// 5.
-			num = 2f + UnityEngine.Random.value * 3f;
-			num2 = 5f - UnityEngine.Random.value * 10f;
-			num3 = 5f - UnityEngine.Random.value * 10f;
-			Quaternion rotation = Quaternion.Euler(0f, 0f, 270f);
-			Quaternion rotation2 = Quaternion.Euler(0f, 0f, 0f);
+			flightTime = 2f + UnityEngine.Random.value * 3f;
+			startY = 5f - UnityEngine.Random.value * 10f;
+			endY = 5f - UnityEngine.Random.value * 10f;
+			Quaternion endRotation = Quaternion.Euler(0f, 0f, 270f);
+			Quaternion startRotation = Quaternion.Euler(0f, 0f, 0f);
 			// Each cow crosses from x 25 to x -25 over its flight time.
-			AnimationCurve curve = AnimationCurve.Linear(0f, 25f, num, -25f);
-			AnimationCurve curve2 = AnimationCurve.Linear(0f, num2, num, num3);
+			AnimationCurve curveX = AnimationCurve.Linear(0f, 25f, flightTime, -25f);
+			AnimationCurve curveY = AnimationCurve.Linear(0f, startY, flightTime, endY);
 			// The rotation goes from identity to 270 degrees about z, with each quaternion
 			// component keyed on its own curve.
-			AnimationCurve curve3 = AnimationCurve.Linear(0f, rotation2.x, num, rotation.x);
-			AnimationCurve curve4 = AnimationCurve.Linear(0f, rotation2.y, num, rotation.y);
-			AnimationCurve curve5 = AnimationCurve.Linear(0f, rotation2.z, num, rotation.z);
-			AnimationCurve curve6 = AnimationCurve.Linear(0f, rotation2.w, num, rotation.w);
+			AnimationCurve curveRotX = AnimationCurve.Linear(0f, startRotation.x, flightTime, endRotation.x);
+			AnimationCurve curveRotY = AnimationCurve.Linear(0f, startRotation.y, flightTime, endRotation.y);
+			AnimationCurve curveRotZ = AnimationCurve.Linear(0f, startRotation.z, flightTime, endRotation.z);
+			AnimationCurve curveRotW = AnimationCurve.Linear(0f, startRotation.w, flightTime, endRotation.w);
 			AnimationClip animationClip = new AnimationClip();
-			animationClip.SetCurve(text, typeof(Transform), "localPosition.x", curve);
-			animationClip.SetCurve(text, typeof(Transform), "localPosition.y", curve2);
-			animationClip.SetCurve(text, typeof(Transform), "localRotation.x", curve3);
-			animationClip.SetCurve(text, typeof(Transform), "localRotation.y", curve4);
-			animationClip.SetCurve(text, typeof(Transform), "localRotation.z", curve5);
-			animationClip.SetCurve(text, typeof(Transform), "localRotation.w", curve6);
+			animationClip.SetCurve(target, typeof(Transform), "localPosition.x", curveX);
+			animationClip.SetCurve(target, typeof(Transform), "localPosition.y", curveY);
+			animationClip.SetCurve(target, typeof(Transform), "localRotation.x", curveRotX);
+			animationClip.SetCurve(target, typeof(Transform), "localRotation.y", curveRotY);
+			animationClip.SetCurve(target, typeof(Transform), "localRotation.z", curveRotZ);
+			animationClip.SetCurve(target, typeof(Transform), "localRotation.w", curveRotW);
 			// Clips are named action0 to action(cows-1), and Update plays them by these names.
 			base.animation.AddClip(animationClip, "action" + i);
 		}
-		CreditsTextData[] array = this.creditsText;
-		for (int j = 0; j < array.Length; j++)
+		foreach (CreditsTextData creditsTextData in this.creditsText)
 		{
-			CreditsTextData creditsTextData = array[j];
 			// Entries with an empty message keep their existing text, size and colour, and are
 			// only positioned.
 			if (creditsTextData.message != string.Empty)
@@ -104,16 +102,16 @@ public class CreditsCows : MonoBehaviour
 			creditsTextData.textMesh.transform.localPosition = new Vector3(0f, creditsTextData.pos, 0f);
 		}
 		Animation animation = (Animation)this.creditsScroll.GetComponent("Animation");
-		AnimationCurve curve7 = AnimationCurve.Linear(0f, 0f, 30f, 0f);
+		AnimationCurve scrollX = AnimationCurve.Linear(0f, 0f, 30f, 0f);
 		// Over 30 seconds the scroll moves from y -4 to y 16.4, while x and z stay fixed.
-		AnimationCurve curve8 = AnimationCurve.Linear(0f, -4f, 30f, 16.4f);
-		AnimationCurve curve9 = AnimationCurve.Linear(0f, 11.3f, 30f, 11.3f);
-		AnimationClip animationClip2 = new AnimationClip();
+		AnimationCurve scrollY = AnimationCurve.Linear(0f, -4f, 30f, 16.4f);
+		AnimationCurve scrollZ = AnimationCurve.Linear(0f, 11.3f, 30f, 11.3f);
+		AnimationClip scrollClip = new AnimationClip();
 		// An empty path targets the creditsScroll object itself.
-		animationClip2.SetCurve(string.Empty, typeof(Transform), "localPosition.x", curve7);
-		animationClip2.SetCurve(string.Empty, typeof(Transform), "localPosition.y", curve8);
-		animationClip2.SetCurve(string.Empty, typeof(Transform), "localPosition.z", curve9);
-		animation.AddClip(animationClip2, "scroll");
+		scrollClip.SetCurve(string.Empty, typeof(Transform), "localPosition.x", scrollX);
+		scrollClip.SetCurve(string.Empty, typeof(Transform), "localPosition.y", scrollY);
+		scrollClip.SetCurve(string.Empty, typeof(Transform), "localPosition.z", scrollZ);
+		animation.AddClip(scrollClip, "scroll");
 		animation.Play("scroll");
 		this.backButton.listener = new CreditsCows.BackButton();
 
@@ -128,13 +126,9 @@ public class CreditsCows : MonoBehaviour
 		// A clip is queued only when none is playing, so only one cow flies at a time.
 		if (!base.animation.isPlaying)
 		{
-			Animation expr_27 = base.animation;
-			string name = "action";
-			int num;
 			// Post-increment: the clip named with the old value plays, and nextCow wraps to 0
 			// after the last cow.
-			this.nextCow = (num = this.nextCow) + 1;
-			expr_27.PlayQueued(name + num);
+			base.animation.PlayQueued("action" + this.nextCow++);
 			if (this.nextCow == CreditsCows.cows)
 			{
 				this.nextCow = 0;

@@ -11,10 +11,6 @@ public class DialogLauncher : MonoBehaviour
 	public GameObject dialogBg;
 
 
-	public DialogLauncher()
-	{
-	}
-
 	private void Start()
 	{
 		GUIManager.GUIEnable = false;

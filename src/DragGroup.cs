@@ -68,42 +68,42 @@ public class DragGroup : MonoBehaviour
 	{
 		if (this.horizontalDrag)
 		{
-			this.scrollPos.x = (float)elem * this.step.x;
+			this.scrollPos.x = elem * this.step.x;
 		}
 		else if (this.verticalDrag)
 		{
-			this.scrollPos.y = (float)elem * this.step.y;
+			this.scrollPos.y = elem * this.step.y;
 		}
 	}
 	
 	private void Update()
 	{
-		Vector2 vector = this.scrollPos - this.displayPos;
-		float magnitude = vector.magnitude;
+		Vector2 remaining = this.scrollPos - this.displayPos;
+		float magnitude = remaining.magnitude;
 		// elements is only set by init, which runs during GUIManager.refresh before IsReady turns
 		// true.
 		if (GUIManager.IsReady && magnitude > 0.01f)
 		{
-			this.displayPos += vector * this.scrollFilter;
+			this.displayPos += remaining * this.scrollFilter;
 			// Only the active axis moves, because scrollDirection is zero on the other.
-			Vector3 vector2 = new Vector3(this.scrollDirection.x * this.displayPos.x, this.scrollDirection.y * this.displayPos.y, 0f);
+			Vector3 offset = new Vector3(this.scrollDirection.x * this.displayPos.x, this.scrollDirection.y * this.displayPos.y, 0f);
 			for (int i = 0; i < this.elements.Length; i++)
 			{
-				GUIWrapper gUIWrapper = this.elements[i];
-				gUIWrapper.SetPosition = this.initialPositions[i] + vector2;
-				float yMin = gUIWrapper.OriginalRect.yMin;
-				float yMax = gUIWrapper.OriginalRect.yMax;
+				GUIWrapper element = this.elements[i];
+				element.SetPosition = this.initialPositions[i] + offset;
+				float yMin = element.OriginalRect.yMin;
+				float yMax = element.OriginalRect.yMax;
 				// Visibility is judged on the y bounds only, whatever the drag axis.
 				if (yMax < this.dragZoneMinY || yMin > this.dragZoneMaxY)
 				{
-					if (gUIWrapper.Visible)
+					if (element.Visible)
 					{
-						GUIManager.setHierarchyVisible(gUIWrapper, false);
+						GUIManager.setHierarchyVisible(element, false);
 					}
 				}
-				else if (!gUIWrapper.Visible)
+				else if (!element.Visible)
 				{
-					GUIManager.setHierarchyVisible(gUIWrapper, true);
+					GUIManager.setHierarchyVisible(element, true);
 				}
 			}
 		}
@@ -111,7 +111,6 @@ public class DragGroup : MonoBehaviour
 	
 	public void resize()
 	{
-		float scaleBase = GUIWrapper.ScaleBase;
 		Rect originalRect = this.gWrapp.OriginalRect;
 		this.dragZoneSize = new Vector2(originalRect.width, originalRect.height);
 		// Clamping the zone to the scroll length keeps the maximum scroll in scroll() from going
@@ -155,16 +154,16 @@ public class DragGroup : MonoBehaviour
 			this.step = Vector2.one * 1000f;
 			for (int j = 1; j < this.initialPositions.Length; j++)
 			{
-				Vector3 vector = this.initialPositions[j] - this.initialPositions[0];
-				float num = Mathf.Abs(vector.x);
-				if (num < this.step.x)
+				Vector3 offset = this.initialPositions[j] - this.initialPositions[0];
+				float distance = Mathf.Abs(offset.x);
+				if (distance < this.step.x)
 				{
-					this.step.x = num;
+					this.step.x = distance;
 				}
-				num = Mathf.Abs(vector.y);
-				if (num < this.step.y)
+				distance = Mathf.Abs(offset.y);
+				if (distance < this.step.y)
 				{
-					this.step.y = num;
+					this.step.y = distance;
 				}
 			}
 		}
@@ -173,7 +172,7 @@ public class DragGroup : MonoBehaviour
 			this.step = Vector2.zero;
 		}
 		// For 3 elements with step 50 this gives 200.
-		this.scrollLength = this.step * (float)(this.elements.Length + 1);
+		this.scrollLength = this.step * (this.elements.Length + 1);
 		this.scrollPos = (this.displayPos = Vector2.zero);
 		// resize needs gWrapp and scrollLength, so it must run after both are set.
 		this.resize();
@@ -181,27 +180,27 @@ public class DragGroup : MonoBehaviour
 	
 	public void scroll(float incX, float incY)
 	{
-		Vector2 lhs = new Vector2(incX, incY);
+		Vector2 inc = new Vector2(incX, incY);
 		// The input delta is divided by ScaleBase before being added.
-		this.scrollPos += lhs / GUIWrapper.ScaleBase;
+		this.scrollPos += inc / GUIWrapper.ScaleBase;
 		// The scroll is clamped to the range from 0 to scrollLength - dragZoneSize. For a length
 		// of 200 and a zone of 120, that range is 0 to 80.
-		Vector2 vector = this.scrollLength - this.dragZoneSize;
+		Vector2 maxScroll = this.scrollLength - this.dragZoneSize;
 		if (this.scrollPos.x < 0f)
 		{
 			this.scrollPos.x = 0f;
 		}
-		else if (this.scrollPos.x > vector.x)
+		else if (this.scrollPos.x > maxScroll.x)
 		{
-			this.scrollPos.x = vector.x;
+			this.scrollPos.x = maxScroll.x;
 		}
 		if (this.scrollPos.y < 0f)
 		{
 			this.scrollPos.y = 0f;
 		}
-		else if (this.scrollPos.y > vector.y)
+		else if (this.scrollPos.y > maxScroll.y)
 		{
-			this.scrollPos.y = vector.y;
+			this.scrollPos.y = maxScroll.y;
 		}
 	}
 }

@@ -32,20 +32,8 @@ public class FpsScript : MonoBehaviour
 			this.frames++;
 			if (this.timeleft <= 0f)
 			{
-				float num = this.accum / (float)this.frames;
-				base.guiText.text = string.Concat(new object[]
-				{
-					"Time = ",
-					Time.time,
-					" segs - Screen: w:",
-					Screen.width,
-					" h:",
-					Screen.height,
-					" - Fps = ",
-					num,
-					" - fov:",
-					Camera.main.fov
-				});
+				float fps = this.accum / this.frames;
+				base.guiText.text = "Time = " + Time.time + " segs - Screen: w:" + Screen.width + " h:" + Screen.height + " - Fps = " + fps + " - fov:" + Camera.main.fov;
 				this.timeleft = this.updateInterval;
 				this.accum = 0f;
 				this.frames = 0;

@@ -33,7 +33,7 @@ public class TextDialogs : MonoBehaviour
 		this.textDialogStrings.SetValue(string.Empty, 0);
 		
 		
-		for (int i = 1; (float)i <= this.numDialogs; i++)
+		for (int i = 1; i <= this.numDialogs; i++)
 		{
 			// Enum.Parse throws when no MESSAGE has this name, e.g. "HISTORY_1_3" for numStage 1
 			// and i 3.
@@ -41,25 +41,22 @@ public class TextDialogs : MonoBehaviour
 			string text = string.Empty;
 			
 		
-			string[] array = Messages.localize(message).Split(new char[]
-			{
-				' '
-			});
+			string[] words = Messages.localize(message).Split(' ');
 
 			// Only word lengths count, not spaces. A line break goes after the word that pushes
 			// the count past 35, so lines can run over 35 characters.
-			int num = 0;
-			int num2 = 35;
-			for (int j = 0; j < array.Length; j++)
+			int lengthToBreak = 0;
+			int limitToBreak = 35;
+			for (int j = 0; j < words.Length; j++)
 			{
-				text += array[j];
-				num += array[j].Length;
-				if (num > num2)
+				text += words[j];
+				lengthToBreak += words[j].Length;
+				if (lengthToBreak > limitToBreak)
 				{
 					text += "\n";
-					num = 0;
+					lengthToBreak = 0;
 				}
-				else if (j < array.Length - 1)
+				else if (j < words.Length - 1)
 				{
 					text += " ";
 				}
@@ -79,11 +76,7 @@ public class TextDialogs : MonoBehaviour
 		}
 		if (this.currentChar < this.textDialogStrings[this.currentDialog].Length)
 		{
-			this.textDialog.text = string.Concat(new object[]
-			{
-				this.textDialog.text,
-				this.textDialogStrings[this.currentDialog][this.currentChar++]
-			});
+			this.textDialog.text += this.textDialogStrings[this.currentDialog][this.currentChar++];
 		}
 	}
 
