@@ -456,9 +456,8 @@ public static class AchievementManager
     {
         get
         {
-            // Matches the eight chain heads at the start of the array. Keep them first and update
-            // this if a new type is added.
-            return 8;
+            // One chain head per type, at the start of the array. Keep them first.
+            return (int)ACHIEVEMENT_TYPE.MAXTYPES;
         }
     }
 

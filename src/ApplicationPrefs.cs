@@ -407,9 +407,8 @@ public static class ApplicationPrefs{
 		MoneySpend =0;
 		Level=0;
 		
-		COW_ID COW_SIMPLE;
-		UnblockedCow=COW_SIMPLE=COW_ID.SIMPLE_COW;
-		CowDialog.playCow=COW_SIMPLE;
+		UnblockedCow=COW_ID.SIMPLE_COW;
+		CowDialog.playCow=COW_ID.SIMPLE_COW;
 		CurrentCow=COW_ID.SIMPLE_COW;
 		Music=true;
 		Sound=true;

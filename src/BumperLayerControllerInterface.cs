@@ -39,7 +39,7 @@ public class BumperLayerControllerInterface : LayerControllerInterface {
 		float wingRandom=itemsPerMap*Random.value;
 		if(cowY<lc.maxHeight && cowY>lc.minHeight && wingRandom<lc.luckyValue){			
 			 // The upper bound of the int Random.Range is exclusive, so any prefab can be picked.
-			 ini=Object.Instantiate(lc.tileListPrefab[Random.Range(0, (int)Mathf.Round(lc.tileListPrefab.Length))]) as Transform;
+			 ini=Object.Instantiate(lc.tileListPrefab[Random.Range(0, lc.tileListPrefab.Length)]) as Transform;
 		}
 		else{
 			// Otherwise an empty object is returned so the layer still gets a tile at this

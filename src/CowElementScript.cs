@@ -9,8 +9,8 @@ public class CowElementScript : MonoBehaviour {
 	// Use this for initialization
 	void Start(){
 		isColliding=false;
-		// VelMax divided by 3.6, so 36 gives 10.
-		vMax=CowScript.Instance.VelMax*1/3.6f;
+		// VelMax in m/s, so 36 gives 10.
+		vMax=CowScript.Instance.VelMax*StaticData.KM2M;
 		friction=CowScript.Instance.Friction;
 	}
 	

@@ -177,11 +177,11 @@ public class CowScript : MonoBehaviour {
 	public void playMoo(){
 		// The int overload of Random.Range excludes the max, so every clip can play. The array
 		// must be non-empty.
-		audioSource.clip=moo[Random.Range(0,(int)Mathf.Round(moo.Length))];
+		audioSource.clip=moo[Random.Range(0,moo.Length)];
 		audioSource.Play();
 	}
 	public void playCrash(float vol){
-		audioSource.PlayOneShot(crash[Random.Range(0,(int)Mathf.Round(crash.Length))],vol);
+		audioSource.PlayOneShot(crash[Random.Range(0,crash.Length)],vol);
 	}
 ///////////////////////////
 // Update

@@ -23,8 +23,8 @@ public static class Localize {
 			return;
 		
 		// Only Spanish is detected; every other language maps to English.
-		language = (LANGUAGE) (Application.systemLanguage == SystemLanguage.Spanish ? 
-								(int)LANGUAGE.Spanish:(int)LANGUAGE.English);
+		language = Application.systemLanguage == SystemLanguage.Spanish ? 
+								LANGUAGE.Spanish:LANGUAGE.English;
 		
 		countrySettings = new AndroidJavaObject("com.brilevan.android.javaplugins.CountrySettings");
 		// The plugin's integers are cast straight to the enums, so their values must match.

@@ -123,7 +123,7 @@ public class MapLayerControllerInterface : LayerControllerInterface
       ini = lc.distanceZoneWithTransitions[zone].distance;
     }
     // Rounds to the nearest tile, then wraps within the zone's tile list.
-    tile = ((int)(Mathf.RoundToInt((remainder - ini) / tileWidth))) % lc.tileZones[((int)lc.distanceZoneWithTransitions[zone].name)].tileList.Length;
+    tile = Mathf.RoundToInt((remainder - ini) / tileWidth) % lc.tileZones[((int)lc.distanceZoneWithTransitions[zone].name)].tileList.Length;
 
     if (tile < 0)
     {
