@@ -482,10 +482,10 @@ public class CowDialog : MonoBehaviour {
 		// Starts clip "action0" right away. Later clips are queued from Update.
 		playNext();
 		
-		Vector3 position = Vector3.zero; float radius;
+		Vector3 position = Vector3.zero; float deltaTime;
 		// Records the current press state, so a touch already held when the conversation starts is
 		// not read as the first tap.
-		StaticData.getScreenInput(out oldPush, out position, out radius);
+		StaticData.getScreenInput(out oldPush, out position, out deltaTime);
 	}
 	
 	private void Update () {
@@ -497,8 +497,8 @@ public class CowDialog : MonoBehaviour {
 			} else {
 				bool push = false;
 				Vector3 position = Vector3.zero;
-				float radius;
-				StaticData.getScreenInput(out push, out position, out radius);
+				float deltaTime;
+				StaticData.getScreenInput(out push, out position, out deltaTime);
 				// Advances only on a change from released to pressed. Releasing also updates
 				// oldPush, so a held touch advances exactly one line and the next press counts
 				// again.

@@ -447,12 +447,12 @@ public class IntroDialog : MonoBehaviour
 			music.Play();
 		}
 		
-		Vector3 acceleration = Vector3.zero;
-		float z_accel;
+		Vector3 position = Vector3.zero;
+		float deltaTime;
 		
 		// Seeds oldPush with the current state, so a touch already held at start is not taken as a
 		// tap.
-		StaticData.getScreenInput(out oldPush, out acceleration, out z_accel);
+		StaticData.getScreenInput(out oldPush, out position, out deltaTime);
 	}
 
 	void Update()
@@ -469,10 +469,10 @@ public class IntroDialog : MonoBehaviour
 			{
 				
 				bool push = false;
-				Vector3 acceleration = Vector3.zero;
-				float z_accel;
+				Vector3 position = Vector3.zero;
+				float deltaTime;
 				
-				StaticData.getScreenInput(out push, out acceleration, out z_accel);
+				StaticData.getScreenInput(out push, out position, out deltaTime);
 				
 				if(oldPush != push)
 				{

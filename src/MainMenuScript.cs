@@ -346,8 +346,8 @@ public class MainMenuScript : MonoBehaviour
     {
       bool pressed = false;
       Vector3 pos = Vector3.zero;
-      float pressure;
-      StaticData.getScreenInput(out pressed, out pos, out pressure);
+      float deltaTime;
+      StaticData.getScreenInput(out pressed, out pos, out deltaTime);
 
       Ray ray = Camera.main.ScreenPointToRay(pos);
       RaycastHit hit;

@@ -107,9 +107,9 @@ public class TutorialDialog : MonoBehaviour
 	void Start ()
 	{
 		
-		TextMesh titleClodText = (TextMesh)title.GetComponent (typeof(TextMesh));
-		titleClodText.renderer.material.color = new Color (1f, 0.8f, 0.1f, 1f);
-		titleClodText.text = Messages.localize (MESSAGE.TUTORIAL);
+		TextMesh titleText = (TextMesh)title.GetComponent (typeof(TextMesh));
+		titleText.renderer.material.color = new Color (1f, 0.8f, 0.1f, 1f);
+		titleText.text = Messages.localize (MESSAGE.TUTORIAL);
 		
 		skip.listener = new SkipButton(this);
 		skip.SetText = Messages.localize (MESSAGE.SKIP);
@@ -169,7 +169,7 @@ public class TutorialDialog : MonoBehaviour
 					
 				} else if (actions.action == "showClick") {
 					
-					AnimationCurve colorA = AnimationCurve.Linear (0, 0f, actions.duration, 1f);
+					AnimationCurve scale = AnimationCurve.Linear (0, 0f, actions.duration, 1f);
 		
 					// Infinite tangents make a step curve, so the click marks stay enabled for the
 					// whole clip.
@@ -184,19 +184,19 @@ public class TutorialDialog : MonoBehaviour
 					clip.SetCurve (path + "/hand_click01", typeof(MeshRenderer), "m_Enabled", visible);
 					clip.SetCurve (path + "/hand_click02", typeof(MeshRenderer), "m_Enabled", visible);
 					
-					// The alpha ramp is reused as scale, so the click marks grow from 0 to 1.
-					clip.SetCurve (path + "/hand_click01", typeof(Transform), "localScale.x", colorA);
-					clip.SetCurve (path + "/hand_click01", typeof(Transform), "localScale.y", colorA);
-					clip.SetCurve (path + "/hand_click01", typeof(Transform), "localScale.z", colorA);
-					clip.SetCurve (path + "/hand_click02", typeof(Transform), "localScale.x", colorA);
-					clip.SetCurve (path + "/hand_click02", typeof(Transform), "localScale.y", colorA);
-					clip.SetCurve (path + "/hand_click02", typeof(Transform), "localScale.z", colorA);
+					// The click marks grow from 0 to 1.
+					clip.SetCurve (path + "/hand_click01", typeof(Transform), "localScale.x", scale);
+					clip.SetCurve (path + "/hand_click01", typeof(Transform), "localScale.y", scale);
+					clip.SetCurve (path + "/hand_click01", typeof(Transform), "localScale.z", scale);
+					clip.SetCurve (path + "/hand_click02", typeof(Transform), "localScale.x", scale);
+					clip.SetCurve (path + "/hand_click02", typeof(Transform), "localScale.y", scale);
+					clip.SetCurve (path + "/hand_click02", typeof(Transform), "localScale.z", scale);
 					
 					animation.AddClip (clip, "action" + (totalSequence++));
 					
 				} else if (actions.action == "hideClick") {
 					
-					AnimationCurve colorA = AnimationCurve.Linear (0, 1f, actions.duration, 0f);
+					AnimationCurve scale = AnimationCurve.Linear (0, 1f, actions.duration, 0f);
 		
 					// Enabled stays 1 until the last key, so the marks are hidden only after they
 					// have shrunk.
@@ -211,12 +211,12 @@ public class TutorialDialog : MonoBehaviour
 					clip.SetCurve (path + "/hand_click01", typeof(MeshRenderer), "m_Enabled", visible);
 					clip.SetCurve (path + "/hand_click02", typeof(MeshRenderer), "m_Enabled", visible);
 					
-					clip.SetCurve (path + "/hand_click01", typeof(Transform), "localScale.x", colorA);
-					clip.SetCurve (path + "/hand_click01", typeof(Transform), "localScale.y", colorA);
-					clip.SetCurve (path + "/hand_click01", typeof(Transform), "localScale.z", colorA);
-					clip.SetCurve (path + "/hand_click02", typeof(Transform), "localScale.x", colorA);
-					clip.SetCurve (path + "/hand_click02", typeof(Transform), "localScale.y", colorA);
-					clip.SetCurve (path + "/hand_click02", typeof(Transform), "localScale.z", colorA);
+					clip.SetCurve (path + "/hand_click01", typeof(Transform), "localScale.x", scale);
+					clip.SetCurve (path + "/hand_click01", typeof(Transform), "localScale.y", scale);
+					clip.SetCurve (path + "/hand_click01", typeof(Transform), "localScale.z", scale);
+					clip.SetCurve (path + "/hand_click02", typeof(Transform), "localScale.x", scale);
+					clip.SetCurve (path + "/hand_click02", typeof(Transform), "localScale.y", scale);
+					clip.SetCurve (path + "/hand_click02", typeof(Transform), "localScale.z", scale);
 					
 					animation.AddClip (clip, "action" + (totalSequence++));
 					
@@ -323,12 +323,12 @@ public class TutorialDialog : MonoBehaviour
 			music.Play ();
 		}
 		
-		Vector3 push = Vector3.zero;
-		float factor;
+		Vector3 position = Vector3.zero;
+		float deltaTime;
 		
 		// Seeds oldPush with the press state at start, so a finger already down does not count as
 		// a tap.
-		StaticData.getScreenInput (out oldPush, out push, out factor);
+		StaticData.getScreenInput (out oldPush, out position, out deltaTime);
 	}
 	
 	// Update is called once per frame
@@ -344,9 +344,9 @@ public class TutorialDialog : MonoBehaviour
 					
 					bool push = false;
 					Vector3 position = Vector3.zero;
-					float factor;
+					float deltaTime;
 					
-					StaticData.getScreenInput (out push, out position, out factor);
+					StaticData.getScreenInput (out push, out position, out deltaTime);
 					
 					// Only a change from released to pressed advances. A release just records the
 					// state.
